@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class KunaiRotation : MonoBehaviour {
+
+	public float xSpeed;
+	public float ySpeed;
+	public float zSpeed;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Speeds are degrees per second, scaled by frame time so the spin does not depend on frame
+		// rate.
+		transform.Rotate (xSpeed * Time.deltaTime, ySpeed * Time.deltaTime, zSpeed * Time.deltaTime);
+	}
+}
