@@ -638,6 +638,7 @@ public class GameManager : MonoBehaviour
 
     public void PlayOpeningScene()
     {
+        CurrentGameState = GameState.openingSceneState;
         PlayButtonOpeningScene.SetActive(false);
         FastForwardButtonOpeningScene.SetActive(true);
         flowInstance.SkipOpeningScene();
@@ -818,6 +819,7 @@ public class GameManager : MonoBehaviour
     {
         WallOffsetToMoveBy = 7.81f;
         StartMainMenu();
+        StartCoroutine("CheckShouldShowCrossPromote");
         SetupInterstitialAd();
         SetupInAppPurchase();
         perfectBridgeCount = 0;
@@ -880,7 +882,7 @@ public class GameManager : MonoBehaviour
 
     private void CreateFakeStartingBridges(CarClass.CarLevel selectedCarLevel)
     {
-        if (selectedCarLevel == CarClass.CarLevel.carPlain)
+        if (selectedCarLevel == CarClass.CarLevel.carBasic)
         {
             Instantiate(StartingBridgesNormalPrefab);
         }

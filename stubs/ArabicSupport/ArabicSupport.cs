@@ -1,0 +1,5 @@
+// Stand-in for ArabicSupport: the game names the namespace only.
+namespace ArabicSupport
+{
+	internal static class ArabicFixer { }
+}

@@ -1,0 +1,87 @@
+// A fresh game for each test: its own data folder, the player's scene builders and command loop,
+// and the log lines it printed.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Player;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+	public class Session
+	{
+		public readonly List<string> Log = new List<string>();
+		public readonly string DataPath;
+
+		public Session(string dataPath = null)
+		{
+			DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+			Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", DataPath);
+			Engine.Log = Log.Add;
+			UnityEngine.Random.InitState(7);
+			Scenes.Register();
+			Engine.Start("MainMenu");
+			Engine.Frame();
+		}
+
+		public void Run(params string[] commands)
+		{
+			foreach (string c in commands) Assert.True(Commands.Run(c), c);
+		}
+
+		public void Press(string name) => Assert.True(Commands.Press(name), "press " + name);
+		public string Show() => Commands.Show();
+		public bool Logged(string line) => Log.Any(l => l.Contains(line));
+
+		/// <summary>From the main menu to the title screen of the Theme scene, in level mode.</summary>
+		public Session ToTitle(string mode = "LevelButton")
+		{
+			Press(mode);
+			Press("OriginalButton");
+			Run("wait 3");
+			return this;
+		}
+
+		public GameManager Game => GameManager.Instance;
+
+		public T Field<T>(object o, string name) =>
+			(T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+
+		public void Wait(float seconds) => Commands.Wait(seconds);
+
+		/// <summary>Waits for the sliding bridge to cross the bar's middle (or to be off it by offset) and taps.</summary>
+		public void DropBridge(float offset = 0f, float timeout = 10f)
+		{
+			for (int i = 0; i < timeout * 60; i++)
+			{
+				GameObject bridge = Field<GameObject>(Game, "Bridge");
+				GameObject bar = Field<GameObject>(Game, "Bar");
+				if (bridge != null && bar != null && Field<bool>(Game, "EnableTouch"))
+				{
+					Transform inner = bar.GetComponent<BarController>().Bar.transform;
+					float dir = Mathf.Round(bar.transform.rotation.eulerAngles.y);
+					float across = dir == 90 || dir == 270 ? bridge.transform.position.z - inner.position.z : bridge.transform.position.x - inner.position.x;
+					if (Math.Abs(across - offset) < 0.06f) { Run("tap"); return; }
+				}
+				Engine.Frame();
+			}
+			Assert.Fail("no bridge to drop");
+		}
+
+		/// <summary>Drops every bridge of the wall on the middle of the bar and waits for the car to reach the next wall.</summary>
+		public void CrossWall()
+		{
+			int level = Game.GetCurrentLevel();
+			WallController wall = Field<WallController>(Game, "CurrentWall");
+			int bridges = wall.NumberOfBridges;
+			for (int i = 0; i < bridges; i++) DropBridge();
+			for (int i = 0; i < 60 * 10 && Game.GetCurrentLevel() == level; i++) Engine.Frame();
+			Assert.NotEqual(level, Game.GetCurrentLevel());
+		}
+	}
+}
