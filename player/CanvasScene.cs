@@ -19,6 +19,8 @@ namespace Player
 			CanvasController canvas = Add<CanvasController>(root);
 			Audio(root);
 			canvas.tapSFX = Clip("Tap");
+			canvas.countingScoreAudio = Audio(Obj("CountingScoreAudio", t), Clip("CountingScore"), true);
+			canvas.countingScoreAudio.playOnAwake = false;
 			game.Canvas = canvas;
 
 			// title screen

@@ -47,6 +47,35 @@ namespace Tests
 			return this;
 		}
 
+		/// <summary>A player past the tutorial with the given coins, at the title screen.</summary>
+		public static Session PastTutorial(int coins = 0)
+		{
+			var s = new Session();
+			PlayerPrefs.SetInt("FinishTutorial", 1);
+			PlayerPrefs.SetInt("DistanceTravelled", 0);
+			PlayerPrefs.SetInt("CoinsCollected", coins);
+			return s.ToTitle();
+		}
+
+		/// <summary>Past the tutorial, the first wall crossed: the second wall's first bridge slides.</summary>
+		public static Session AtSecondWall(int coins = 0)
+		{
+			Session s = PastTutorial(coins);
+			s.Run("tap", "wait 3");
+			s.CrossWall();
+			s.Wait(3);
+			return s;
+		}
+
+		/// <summary>Drops the sliding bridge off the bar and waits for the offer.</summary>
+		public void Miss()
+		{
+			DropBridge(1.2f);
+			Wait(4);
+		}
+
+		public int Coins => Game.GetCoinCollected();
+
 		public GameManager Game => GameManager.Instance;
 
 		public T Field<T>(object o, string name) =>

@@ -1,0 +1,64 @@
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class PlayTests
+	{
+		/// <summary>A first launch: the tutorial's three walls, then its checkpoint ends it.</summary>
+		public static Session FinishTutorial(Session s = null)
+		{
+			s = s ?? new Session().ToTitle();
+			s.Run("tap", "wait 3");
+			for (int wall = 0; wall < 3; wall++) s.CrossWall();
+			return s;
+		}
+
+		[Fact]
+		public void TutorialRunsItsThreeCardsToTheFirstCheckpoint()
+		{
+			var s = new Session().ToTitle();
+			Assert.Equal(0, PlayerPrefs.GetInt("FinishTutorial"));
+			s.Run("tap", "wait 3");
+			Assert.Equal(GameState.tutorialState, s.Game.CurrentGameState);
+			Assert.True(s.Field<GameObject>(s.Game, "firstTutorial").activeSelf);
+			s.CrossWall();
+			s.CrossWall();
+			Assert.True(s.Field<GameObject>(s.Game, "firstTutorial") == null);
+			s.CrossWall();
+			Assert.Equal(1, PlayerPrefs.GetInt("FinishTutorial"));
+			Assert.Equal(GameState.playState, s.Game.CurrentGameState);
+			Assert.Equal(0, PlayerPrefs.GetInt("CoinsCollected"));
+			s.Wait(1);
+			string screen = s.Show();
+			Assert.Contains("x1", screen);
+			Assert.Contains("CHECKPOINT", screen);
+		}
+
+		[Fact]
+		public void PerfectWallScoresRaisesTheMultiplierAndSavesItsCoins()
+		{
+			Session s = FinishTutorial();
+			s.Wait(3);
+			int bridges = s.Field<WallController>(s.Game, "CurrentWall").NumberOfBridges;
+			s.CrossWall();
+			s.Wait(2);
+			Assert.Equal(bridges, (int)s.Field<CodeStage.AntiCheat.ObscuredTypes.ObscuredInt>(s.Game, "Score"));
+			Assert.Equal(2, (int)s.Field<CodeStage.AntiCheat.ObscuredTypes.ObscuredInt>(s.Game, "ScoreMultiplier"));
+			Assert.Equal(bridges, PlayerPrefs.GetInt("CoinsCollected"));
+			Assert.Equal(2, PlayerPrefs.GetInt("LevelAchieved"));
+			Assert.Contains("x2", s.Show());
+		}
+
+		[Fact]
+		public void BridgeOffTheBarFallsToTheGroundAndEndsTheRun()
+		{
+			Session s = FinishTutorial();
+			s.Wait(3);
+			s.DropBridge(1.2f);
+			s.Wait(3);
+			Assert.True(s.Logged("Game Over"));
+			Assert.Equal(GameState.offerContinueState, s.Game.CurrentGameState);
+		}
+	}
+}
