@@ -94,6 +94,7 @@ namespace Player
 			CreateBanners(game, canvas, t);
 			CreateUnlockingPage(game, canvas, t);
 			CreateSettingsAndShop(game, canvas, t);
+			CreatePages(game, canvas, t);
 		}
 
 		static GameObject Banner(string name, Transform parent, bool active = false) => UI(name, parent, null, active);
@@ -209,6 +210,124 @@ namespace Player
 			Button("ShopButton", canvas.TitleButtons.transform, () => shop.SetActive(true), new Vector2(0, 0));
 			Button("ShopButton", canvas.GameOverMenu.transform, () => shop.SetActive(true), new Vector2(0, -300));
 			Button("LeaderboardButton", canvas.TitleButtons.transform, game.ShowLeaderboard, new Vector2(300, 0));
+		}
+		/// <summary>A row of 3D items under a scroll view, with a centre trigger that tells a page what is in the middle.</summary>
+		static GameObject ScrollView(string name, Transform parent, Vector3 position, string content, float contentX, out GameObject centre)
+		{
+			GameObject view = UI(name, parent);
+			view.transform.position = position;
+			((RectTransform)view.transform).sizeDelta = new Vector2(10, 4);
+			ScrollRect scroll = Add<ScrollRect>(view);
+			scroll.content = (RectTransform)UI(content, view.transform, new Vector2(contentX, 0)).transform;
+			centre = Obj(name + "Centre", view.transform, Vector3.zero);
+			Add<BoxCollider>(centre, b => { b.isTrigger = true; b.size = new Vector3(1, 3, 3); });
+			return scroll.content.gameObject;
+		}
+
+		static GameObject RandomTile() => Prefab("RandomTile", tile =>
+		{
+			Box("QuestionMark", tile.transform, new Vector3(0, 0.5f, 0), new Vector3(0.8f, 0.8f, 0.2f));
+			Add<BoxCollider>(tile, b => { b.center = new Vector3(0, 0.5f, 0); b.size = Vector3.one; });
+			Add<Rigidbody>(tile, r => r.isKinematic = true);
+		});
+
+		static void CreatePages(GameManager game, CanvasController canvas, Transform t)
+		{
+			// the car page: Random sits at x -92.5 of its row, so the row starts 92.5 to the right
+			GameObject carPage = UI("CarPage", t, null, false);
+			Transform cp = carPage.transform;
+			CarPageManager cars = Add<CarPageManager>(carPage);
+			cars.sceneContainer = game.sceneContainer.GetComponent<SceneContainer>();
+			GameObject carRow = ScrollView("CarScrollView", cp, new Vector3(0, 0, 50), "CarRow", 92.5f, out _);
+			Audio(carRow, Clip("Unlock"));
+			ScrollContentGenerator carGenerator = Add<ScrollContentGenerator>(carRow);
+			carGenerator.CarPage = cars;
+			carGenerator.playerController = game.player;
+			carGenerator.CarScrollList = new List<GameObject>();
+			carGenerator.randomPrefab = RandomTile();
+			carGenerator.sceneContainer = cars.sceneContainer;
+			cars.scrollContentGenerator = carGenerator;
+			cars.CarName = Text("CarName", cp, "", new Vector2(540, 1500));
+			cars.EditionName = Text("EditionName", cp, "", new Vector2(540, 1420));
+			cars.CategoryName = Text("CategoryName", cp, "", new Vector2(540, 1340));
+			cars.PlayButton = Button("PlayCarButton", cp, cars.PlayWithSelectedCar, new Vector2(540, 500), false).gameObject;
+			cars.FacebookButton = Button("FacebookButton", cp, cars.ShareToFacebook, new Vector2(540, 500), false).gameObject;
+			cars.TwitterButton = Button("TwitterButton", cp, cars.ShareToTwitter, new Vector2(540, 500), false).gameObject;
+			cars.BuyButton = Button("BuyCarButton", cp, cars.BuyCar, new Vector2(540, 500), false).gameObject;
+			cars.PriceLabel = Text("CarPriceLabel", cars.BuyButton.transform, "");
+			cars.BasicEditionButton = Button("BasicEditionButton", cp, () => cars.SetCarEdition(0), new Vector2(340, 700), false).gameObject;
+			cars.SilverEditionButton = Button("SilverEditionButton", cp, () => cars.SetCarEdition(1), new Vector2(540, 700), false).gameObject;
+			cars.GoldEditionButton = Button("GoldEditionButton", cp, () => cars.SetCarEdition(2), new Vector2(740, 700), false).gameObject;
+			Button("CloseCarPageButton", cp, () => carPage.SetActive(false), new Vector2(100, 1820));
+			canvas.CarButton.GetComponent<Button>().onClick.AddListener(() => carPage.SetActive(true));
+
+			// the character page: Random sits at x -2 of its row
+			GameObject characterPage = UI("CharacterPage", t, null, false);
+			Transform chp = characterPage.transform;
+			CharacterPageManager characters = Add<CharacterPageManager>(characterPage);
+			GameObject characterRow = ScrollView("CharacterScrollView", chp, new Vector3(0, 0, 60), "CharacterRow", 2f, out _);
+			Audio(characterRow, Clip("Unlock"));
+			ScrollCharacterGenerator characterGenerator = Add<ScrollCharacterGenerator>(characterRow);
+			characterGenerator.CharacterPage = characters;
+			characterGenerator.playerController = game.player;
+			characterGenerator.CharacterScrollList = new List<GameObject>();
+			characterGenerator.randomPrefab = RandomTile();
+			characters.scrollCharacterGenerator = characterGenerator;
+			characters.CharacterName = Text("CharacterName", chp, "", new Vector2(540, 1500));
+			characters.CategoryName = Text("CharacterCategoryName", chp, "", new Vector2(540, 1340));
+			characters.PlayButton = Button("PlayCharacterButton", chp, characters.PlayWithSelectedCharacter, new Vector2(540, 500), false).gameObject;
+			characters.BuyButton = Button("BuyCharacterButton", chp, characters.BuyCharacter, new Vector2(540, 500), false).gameObject;
+			characters.PriceLabel = Text("CharacterPriceLabel", characters.BuyButton.transform, "");
+			Button("CloseCharacterPageButton", chp, () => characterPage.SetActive(false), new Vector2(100, 1820));
+			Button("CharacterButton", canvas.TitleButtons.transform, () => characterPage.SetActive(true), new Vector2(-300, 150));
+
+			// the older character page: its own root, since it hides the whole canvas while it shows
+			GameObject old = UI("OldCharacterPage", null, null, false);
+			CharacterPageController oldPage = Add<CharacterPageController>(old);
+			oldPage.CharacterPage = old;
+			oldPage.HUDCanvas = t.gameObject;
+			oldPage.MainCoinHUD = Text("MainCoinHUD", old.transform, "", new Vector2(980, 1820));
+			oldPage.Coin = Image("Coin", old.transform, new Vector2(900, 1820)).gameObject;
+			GameObject view = UI("OldCharacterScrollView", old.transform);
+			view.transform.position = new Vector3(0, 50, 70);
+			((RectTransform)view.transform).sizeDelta = new Vector2(10, 4);
+			ScrollRect scroll = Add<ScrollRect>(view);
+			GameObject panel = UI("CharacterPanel", view.transform);
+			scroll.content = (RectTransform)panel.transform;
+			// thirteen steps of 4 can scroll, so the normalized position n/13 puts car n at the trigger
+			scroll.content.sizeDelta = new Vector2(10 + 13 * 4, 4);
+			ScrollRectSnapCharacter snap = Add<ScrollRectSnapCharacter>(view);
+			EventTrigger(view, snap);
+			oldPage.CharacterPanel = Add<PanelObjectController>(panel);
+			oldPage.CharacterPanel.player = game.player;
+			GameObject trigger = Obj("CharacterPageTrigger", old.transform, new Vector3(3.1f, 0, 70), false);
+			Add<BoxCollider>(trigger, b => { b.isTrigger = true; b.size = new Vector3(1, 3, 3); });
+			Audio(trigger, Clip("Select"));
+			CharacterPageCanvasController canvasTrigger = Add<CharacterPageCanvasController>(trigger);
+			oldPage.Collider = canvasTrigger;
+			canvasTrigger.CharacterName = Text("OldCharacterName", old.transform, "", new Vector2(540, 1500));
+			canvasTrigger.PlayButton = Button("PlayWithCharacterButton", old.transform, oldPage.PlayWithCharacter, new Vector2(540, 500)).gameObject;
+			canvasTrigger.BuyButton = Button("PurchaseCharacterButton", old.transform, oldPage.PurchaseCharacter, new Vector2(340, 350)).gameObject;
+			canvasTrigger.BuyUsingCoinButton = Button("PurchaseCharacterUsingCoinButton", old.transform, oldPage.PurchaseCharacterUsingCoin, new Vector2(740, 350));
+			canvasTrigger.CharacterPriceText = Text("CharacterPriceText", old.transform, "", new Vector2(540, 250));
+			oldPage.BuyButton = canvasTrigger.CharacterPriceText;
+			Button("BackButton", old.transform, oldPage.setActiveOff, new Vector2(100, 1820));
+			Button("OldCharacterPageButton", canvas.TitleButtons.transform, oldPage.setActiveOn, new Vector2(300, 150));
+		}
+
+		/// <summary>The scroll view's pointer events, wired as the inspector would to the snapping row.</summary>
+		static void EventTrigger(GameObject view, ScrollRectSnapCharacter snap)
+		{
+			var trigger = Add<UnityEngine.EventSystems.EventTrigger>(view);
+			void Wire(UnityEngine.EventSystems.EventTriggerType type, System.Action call)
+			{
+				var entry = new UnityEngine.EventSystems.EventTrigger.Entry { eventID = type };
+				entry.callback.AddListener(() => call());
+				trigger.triggers.Add(entry);
+			}
+			Wire(UnityEngine.EventSystems.EventTriggerType.PointerDown, snap.OnTouchedScreen);
+			Wire(UnityEngine.EventSystems.EventTriggerType.Drag, snap.OnDrag);
+			Wire(UnityEngine.EventSystems.EventTriggerType.PointerUp, snap.Lifted);
 		}
 	}
 }

@@ -24,6 +24,8 @@ namespace Tests
 			Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", DataPath);
 			Engine.Log = Log.Add;
 			UnityEngine.Random.InitState(7);
+			UM_InAppPurchaseManager.Client.AnswerPaid = false;
+			UM_InAppPurchaseManager.InAppProducts.Clear();
 			Scenes.Register();
 			Engine.Start("MainMenu");
 			Engine.Frame();
@@ -51,10 +53,15 @@ namespace Tests
 		public static Session PastTutorial(int coins = 0)
 		{
 			var s = new Session();
+			PlayerPrefs.SetInt("CoinsCollected", coins);
+			return s.ToTitleSkippingTutorial();
+		}
+
+		public Session ToTitleSkippingTutorial()
+		{
 			PlayerPrefs.SetInt("FinishTutorial", 1);
 			PlayerPrefs.SetInt("DistanceTravelled", 0);
-			PlayerPrefs.SetInt("CoinsCollected", coins);
-			return s.ToTitle();
+			return ToTitle();
 		}
 
 		/// <summary>Past the tutorial, the first wall crossed: the second wall's first bridge slides.</summary>

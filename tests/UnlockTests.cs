@@ -1,0 +1,85 @@
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class UnlockTests
+	{
+		static Session DeclinedAfterSecondWall(Session s)
+		{
+			s.Run("tap", "wait 3");
+			s.CrossWall();
+			s.Wait(3);
+			s.Miss();
+			s.Press("NoThanksButton");
+			if (s.Show().Contains("skipButton")) s.Press("skipButton");
+			s.Wait(4);
+			return s;
+		}
+
+		[Fact]
+		public void ChestTakesTwoHundredCoinsAndUnlocksAndSavesARandomItem()
+		{
+			Session s = DeclinedAfterSecondWall(Session.PastTutorial(250));
+			int coins = s.Coins;
+			int locked = s.Game.GetNumberOfUnlockedAvailable();
+			s.Press("bannerUnlockChestButton");
+			Assert.Equal(coins - 200, PlayerPrefs.GetInt("CoinsCollected"));
+			s.Press("ChestButton");
+			s.Wait(5);
+			string screen = s.Show();
+			Assert.Contains("NEW!", screen);
+			Assert.Equal(locked - 1, s.Game.GetNumberOfUnlockedAvailable());
+			s.Press("UnlockingPlayButton");
+			s.Wait(1);
+			Assert.True(PlayerPrefs.GetInt("SelectedCar") != 0 || PlayerPrefs.GetInt("SelectedCharacter") != 0);
+		}
+
+		[Fact]
+		public void FullCarBarShowsTheSilverEditionThenTheGameOverMenu()
+		{
+			var s = new Session();
+			var car = new CarClass();
+			car.CreateNewCar(CarClass.CarType.car1Type);
+			car.carScoreProgress = 499;
+			car.SaveCar();
+			DeclinedAfterSecondWall(s.ToTitleSkippingTutorial());
+			s.Wait(3);
+			Assert.Contains("Silver Edition", s.Show());
+			s.Press("UnlockingCloseButton");
+			Assert.Contains("button RestartButton", s.Show());
+		}
+
+		[Fact]
+		public void FullCrownBarPlaysTheWoodCrown()
+		{
+			var s = new Session();
+			var character = new CharacterClass();
+			character.CreateNewCharacter(CharacterClass.CharacterType.dadCharacter);
+			character.charScoreProgress = 249;
+			character.SaveCharacter();
+			DeclinedAfterSecondWall(s.ToTitleSkippingTutorial());
+			s.Wait(8);
+			string screen = s.Show();
+			Assert.Contains("WOOD CROWN", screen);
+			Assert.Contains("x4", screen);
+			s.Press("UnlockingContinueButton");
+			Assert.Contains("button RestartButton", s.Show());
+		}
+
+		[Fact]
+		public void RandomPlaysAnUnlockedCar()
+		{
+			var s = new Session();
+			var car = new CarClass();
+			car.CreateNewCar(CarClass.CarType.carDuckCarType);
+			car.unlocked = true;
+			car.SaveCar();
+			PlayerPrefs.SetInt("IsCarRandom", 1);
+			s.ToTitleSkippingTutorial();
+			int chosen = PlayerPrefs.GetInt("SelectedCar");
+			Assert.True(chosen == 0 || chosen == (int)CarClass.CarType.carDuckCarType);
+			Assert.Equal(chosen, (int)s.Game.player.GetCarObject().GetComponent<CarClass>().carType);
+		}
+	}
+}
