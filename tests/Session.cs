@@ -24,7 +24,7 @@ namespace Tests
 			Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", DataPath);
 			Engine.Log = Log.Add;
 			UnityEngine.Random.InitState(7);
-			UM_InAppPurchaseManager.Client.AnswerPaid = false;
+			UM_InAppPurchaseManager.Client = new UM_InAppPurchaseClient();
 			UM_InAppPurchaseManager.InAppProducts.Clear();
 			Scenes.Register();
 			Engine.Start("MainMenu");
@@ -82,6 +82,19 @@ namespace Tests
 		}
 
 		public int Coins => Game.GetCoinCollected();
+
+		/// <summary>From the title: one wall crossed, a miss on the second, the offer declined, on to the banners.</summary>
+		public Session Declined()
+		{
+			Run("tap", "wait 3");
+			CrossWall();
+			Wait(3);
+			Miss();
+			Press("NoThanksButton");
+			if (Show().Contains("skipButton")) Press("skipButton");
+			Wait(4);
+			return this;
+		}
 
 		public GameManager Game => GameManager.Instance;
 

@@ -5,22 +5,10 @@ namespace Tests
 {
 	public class UnlockTests
 	{
-		static Session DeclinedAfterSecondWall(Session s)
-		{
-			s.Run("tap", "wait 3");
-			s.CrossWall();
-			s.Wait(3);
-			s.Miss();
-			s.Press("NoThanksButton");
-			if (s.Show().Contains("skipButton")) s.Press("skipButton");
-			s.Wait(4);
-			return s;
-		}
-
 		[Fact]
 		public void ChestTakesTwoHundredCoinsAndUnlocksAndSavesARandomItem()
 		{
-			Session s = DeclinedAfterSecondWall(Session.PastTutorial(250));
+			Session s = Session.PastTutorial(250).Declined();
 			int coins = s.Coins;
 			int locked = s.Game.GetNumberOfUnlockedAvailable();
 			s.Press("bannerUnlockChestButton");
@@ -43,7 +31,7 @@ namespace Tests
 			car.CreateNewCar(CarClass.CarType.car1Type);
 			car.carScoreProgress = 499;
 			car.SaveCar();
-			DeclinedAfterSecondWall(s.ToTitleSkippingTutorial());
+			s.ToTitleSkippingTutorial().Declined();
 			s.Wait(3);
 			Assert.Contains("Silver Edition", s.Show());
 			s.Press("UnlockingCloseButton");
@@ -58,7 +46,7 @@ namespace Tests
 			character.CreateNewCharacter(CharacterClass.CharacterType.dadCharacter);
 			character.charScoreProgress = 249;
 			character.SaveCharacter();
-			DeclinedAfterSecondWall(s.ToTitleSkippingTutorial());
+			s.ToTitleSkippingTutorial().Declined();
 			s.Wait(8);
 			string screen = s.Show();
 			Assert.Contains("WOOD CROWN", screen);

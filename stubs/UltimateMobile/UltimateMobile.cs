@@ -61,14 +61,15 @@ public class UM_InAppPurchaseClient
 	public void Purchase(string productId)
 	{
 		Debug.Log("Store: purchase " + productId + (AnswerPaid ? " paid" : " not paid"));
-		if (AnswerPaid) purchased.Add(productId);
-		OnPurchaseFinished?.Invoke(new UM_PurchaseResult { isSuccess = AnswerPaid, product = new UM_InAppProduct { id = productId, AndroidId = productId, IOSId = productId } });
+		bool paid = AnswerPaid;
+		if (paid) purchased.Add(productId);
+		Engine.NextFrame(() => OnPurchaseFinished?.Invoke(new UM_PurchaseResult { isSuccess = paid, product = new UM_InAppProduct { id = productId, AndroidId = productId, IOSId = productId } }));
 	}
 
 	public void RestorePurchases()
 	{
 		Debug.Log("Store: restore purchases");
-		OnRestoreFinished?.Invoke(new UM_BaseResult { IsSucceeded = true });
+		Engine.NextFrame(() => OnRestoreFinished?.Invoke(new UM_BaseResult { IsSucceeded = true }));
 	}
 
 	public bool IsProductPurchased(string productId) => purchased.Contains(productId);
