@@ -156,6 +156,7 @@ namespace Player
 			Audio(canvas.UnlockingPage);
 			canvas.Unlocking = u;
 			game.UnlockingCamera = Add<Camera>(Obj("UnlockingCamera", page, new Vector3(0, 1, -6)));
+			Add<CFX_Demo_RotateCamera>(game.UnlockingCamera.gameObject, r => { r.rotationCenter = Obj("UnlockingStage", page, new Vector3(0, 0, -1)).transform; r.speed = 10; });
 			u.character = Obj("UnlockingCharacter", page);
 			u.chest = Obj("Chest", page);
 			ChestController chest = Add<ChestController>(u.chest);

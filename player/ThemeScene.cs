@@ -26,6 +26,7 @@ namespace Player
 			Audio(gm);
 
 			SceneContainer container = Add<SceneContainer>(Obj("SceneContainer"));
+			Add<MaterialContainer>(container.gameObject);
 			container.CarMaterialList = new List<Material> { new Material("CarBasic"), new Material("CarSilver"), new Material("CarGold") };
 			container.ThemeTextureList = new List<Texture>();
 			for (int i = 0; i < Enum.GetValues(typeof(CharacterClass.CharacterType)).Length; i++) container.ThemeTextureList.Add(new Texture2D(2, 2) { name = "Theme" + i });
@@ -95,6 +96,8 @@ namespace Player
 			move.arm_Right = Box("arm_Right", t, new Vector3(0.25f, 0.35f, 0), new Vector3(0.1f, 0.3f, 0.1f));
 			move.foot_Left = Box("foot_Left", t, new Vector3(-0.1f, 0.05f, 0), new Vector3(0.1f, 0.1f, 0.2f));
 			move.foot_Right = Box("foot_Right", t, new Vector3(0.1f, 0.05f, 0), new Vector3(0.1f, 0.1f, 0.2f));
+			if (type == CharacterClass.CharacterType.ninjaCharacter)
+				Add<KunaiRotation>(Box("Kunai", t, new Vector3(0.3f, 0.35f, 0.1f), new Vector3(0.05f, 0.3f, 0.05f)), k => k.zSpeed = 720);
 			if (type == CharacterClass.CharacterType.diceManCharacter) move.diceManHat = Box("diceManHat", t, new Vector3(0, 0.9f, 0), new Vector3(0.3f, 0.15f, 0.3f));
 			move.crownList = new List<GameObject>();
 			foreach (string c in crowns) move.crownList.Add(Box(c, t, new Vector3(0, 0.9f, 0), new Vector3(0.3f, 0.15f, 0.3f), false, false));
@@ -203,6 +206,9 @@ namespace Player
 
 			GameObject plane = Box("Plane", null, new Vector3(0, -0.5f, 0), new Vector3(2000, 1, 2000), true);
 			Add<PlaneController>(plane);
+			Add<CubeController>(plane);
+			CreateHandPlacedRoad(game);
+			CreateStartBurst();
 
 			game.handTutorial = Obj("handTutorial", null, null, false);
 			TutorialHandController hand = Add<TutorialHandController>(game.handTutorial);
@@ -223,6 +229,41 @@ namespace Player
 			game.screenshotSFX = Clip("Screenshot");
 			game.fallCarSFX = Clip("FallCar");
 			game.palletteTextureList = new List<Texture> { new Texture2D(2, 2) };
+		}
+
+		/// <summary>A hand-placed stretch of road beside the play area: ThemeManager counts its bridges, and a
+		/// target below it ends a run like the ground does.</summary>
+		static void CreateHandPlacedRoad(GameManager game)
+		{
+			GameObject road = Obj("ThemeManager", null, new Vector3(100, 0, 0));
+			ThemeManager theme = Add<ThemeManager>(road);
+			theme.Wall = new List<WallController>();
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject wall = UnityEngine.Object.Instantiate(game.WallTargetPrefab, new Vector3(100, WallCentreY, -10 * i), Quaternion.identity);
+				wall.name = "HandPlacedWall" + i;
+				wall.transform.SetParent(road.transform, true);
+				theme.Wall.Add(wall.GetComponent<WallController>());
+			}
+			GameObject target = Obj("Target", road.transform, new Vector3(100, 7, -10));
+			Add<TargetController>(target);
+			Add<BoxCollider>(target, b => { b.isTrigger = true; b.size = new Vector3(10, 1, 40); });
+		}
+
+		/// <summary>A one-shot effect at the start: its sparks fly off and go when spent, then the empty group goes.</summary>
+		static void CreateStartBurst()
+		{
+			GameObject burst = Obj("StartBurst", null, new Vector3(0, WallCentreY + 3, 3));
+			Add<CFX_AutodestructWhenNoChildren>(burst);
+			Add<CFX_InspectorHelp>(burst, h => { h.Title = "StartBurst"; h.HelpText = "Sparks that fly off and go when spent."; });
+			foreach (string name in new[] { "Spark", "Streak" })
+			{
+				GameObject part = Obj(name, burst.transform, Vector3.zero);
+				Add<ParticleSystem>(part, p => { p.duration = 1; p.startLifetime = 0.5f; });
+				Add<CFX_AutoDestructShuriken>(part);
+				if (name == "Spark") Add<CFX_Demo_RandomDirectionTranslate>(part, m => m.speed = 3);
+				else Add<CFX_Demo_Translate>(part, m => m.speed = 3);
+			}
 		}
 
 		static void CreateCameras(GameManager game)
