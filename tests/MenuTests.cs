@@ -23,7 +23,7 @@ namespace Tests
 			s.Game.GoToMainMenu();
 			s.Wait(0.1f);
 			Assert.Contains("button EndlessButton", s.Show());
-			Assert.Single(Engine.LiveObjects.Where(g => g.GetComponent<MusicManager>() != null));
+			Assert.Single(Engine.LiveObjects, g => g.GetComponent<MusicManager>() != null);
 		}
 
 		[Fact]
