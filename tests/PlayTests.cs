@@ -60,5 +60,38 @@ namespace Tests
 			Assert.True(s.Logged("Game Over"));
 			Assert.Equal(GameState.offerContinueState, s.Game.CurrentGameState);
 		}
+
+		[Fact]
+		public void CarFollowsTheRoadWhenItTurns()
+		{
+			Session s = Session.PastTutorial();
+			s.Run("tap", "wait 3");
+			var directions = new System.Collections.Generic.HashSet<float>();
+			for (int wall = 0; wall < 8 && directions.Count < 2; wall++)
+			{
+				directions.Add(s.Field<WallController>(s.Game, "CurrentWall").Direction);
+				s.CrossWall();
+				s.Wait(3);
+			}
+			Assert.True(directions.Count > 1, "the road never turned");
+		}
+
+		[Fact]
+		public void MovingBarsFromFiftyMetresAreCrossed()
+		{
+			var s = new Session();
+			PlayerPrefs.SetInt("FinishTutorial", 1);
+			PlayerPrefs.SetInt("DistanceTravelled", 60);
+			s.ToTitle();
+			s.Run("tap", "wait 3");
+			bool moved = false;
+			for (int wall = 0; wall < 6 && !moved; wall++)
+			{
+				moved = s.Field<bool>(s.Game, "isBarMoving");
+				s.CrossWall();
+				s.Wait(3);
+			}
+			Assert.True(moved, "no bar moved");
+		}
 	}
 }
