@@ -57,30 +57,25 @@ namespace DG.Tweening
 		}
 
 		// ---- Transform: rotation ----
-		public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+		static Tweener Euler(Transform t, float duration, Func<Vector3> get, Action<Vector3> put, Vector3 endValue, RotateMode mode)
 		{
 			Vector3 from = default, by = default;
 			return To(t, duration, () =>
 			{
-				from = t.localEulerAngles;
+				from = get();
 				by = mode == RotateMode.Fast
 					? new Vector3(Mathf.DeltaAngle(from.x, endValue.x), Mathf.DeltaAngle(from.y, endValue.y), Mathf.DeltaAngle(from.z, endValue.z))
 					: endValue - from;
-			}, e => t.localEulerAngles = from + by * e);
+			}, e => put(from + by * e));
 		}
 
-		public static Tweener DORotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
-		{
-			if (mode == RotateMode.LocalAxisAdd) return DOBlendableLocalRotateBy(t, endValue, duration, mode);
-			Vector3 from = default, by = default;
-			return To(t, duration, () =>
-			{
-				from = t.eulerAngles;
-				by = mode == RotateMode.Fast
-					? new Vector3(Mathf.DeltaAngle(from.x, endValue.x), Mathf.DeltaAngle(from.y, endValue.y), Mathf.DeltaAngle(from.z, endValue.z))
-					: endValue - from;
-			}, e => t.eulerAngles = from + by * e);
-		}
+		public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
+			Euler(t, duration, () => t.localEulerAngles, v => t.localEulerAngles = v, endValue, mode);
+
+		public static Tweener DORotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
+			mode == RotateMode.LocalAxisAdd
+				? DOBlendableLocalRotateBy(t, endValue, duration, mode)
+				: Euler(t, duration, () => t.eulerAngles, v => t.eulerAngles = v, endValue, mode);
 
 		public static Tweener DOBlendableLocalRotateBy(this Transform t, Vector3 byValue, float duration, RotateMode mode = RotateMode.Fast) =>
 			To(t, duration, null, d => t.localRotation = t.localRotation * Quaternion.Euler(byValue * d), true);
