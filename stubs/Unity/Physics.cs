@@ -122,6 +122,9 @@ namespace UnityEngine
 			return list;
 		}
 
+		/// <summary>The world box around a body's colliders.</summary>
+		static Bounds Box(List<Collider> own) => Bounds.Of(own.SelectMany(c => new[] { c.bounds.min, c.bounds.max }));
+
 		internal static void Step()
 		{
 			var colliders = new List<Collider>();
@@ -148,7 +151,7 @@ namespace UnityEngine
 				if (rb.destroyed || !rb.gameObject.activeInHierarchy) continue;
 				List<Collider> own = Own(rb);
 				if (own.Count == 0) continue;
-				Bounds box = Bounds.Of(own.SelectMany(c => new[] { c.bounds.min, c.bounds.max }));
+				Bounds box = Box(own);
 				foreach (Collider t in colliders)
 					if (t.isTrigger && !own.Contains(t) && !t.destroyed && t.bounds.Overlaps(box)) now.Add((rb, t));
 			}
@@ -174,7 +177,7 @@ namespace UnityEngine
 
 		static void Fall(Rigidbody rb, List<Collider> own, IEnumerable<Collider> others)
 		{
-			Bounds box = Bounds.Of(own.SelectMany(c => new[] { c.bounds.min, c.bounds.max }));
+			Bounds box = Box(own);
 			Vector3 centre = box.center;
 			float bottom = box.min.y;
 			float dy = rb.sleeping ? 0 : (rb.velocity.y + gravity.y * Time.deltaTime) * Time.deltaTime;
