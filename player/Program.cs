@@ -4,6 +4,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using TextFx;
 using TMPro;
@@ -162,7 +163,29 @@ namespace Player
 		{
 			var sb = new StringBuilder("--- screen ---");
 			foreach (GameObject root in Engine.LiveObjects.Where(g => g.transform.parent == null)) Walk(root, sb);
+			var slide = SlidingBridge();
+			if (slide != null)
+				sb.Append(string.Format(CultureInfo.InvariantCulture, "\nbridge {0:0.00} from the bar's middle (the bar reaches {1:0.00} each side)", slide.Value.offset, slide.Value.reach));
 			return sb.ToString();
+		}
+
+		static T Get<T>(object o, string field) =>
+			(T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+
+		/// <summary>
+		/// While a bridge slides (touch on, not yet dropped), its signed distance from the bar's middle
+		/// across the road and the bar's half thickness, the geometry BridgeController calls a landing by.
+		/// </summary>
+		public static (float offset, float reach)? SlidingBridge()
+		{
+			GameManager game = GameManager.Instance;
+			if (game == null || Get<bool>(game, "MainMenuScreen") || !Get<bool>(game, "EnableTouch") || !Get<bool>(game, "GameStart") || Get<bool>(game, "GameOver")) return null;
+			GameObject bridge = Get<GameObject>(game, "Bridge"), bar = Get<GameObject>(game, "Bar");
+			if (bridge == null || bar == null) return null;
+			Transform middle = bar.GetComponent<BarController>().Bar.transform;
+			float direction = Mathf.Round(bar.transform.rotation.eulerAngles.y);
+			float offset = direction == 90f || direction == 270f ? bridge.transform.position.z - middle.position.z : bridge.transform.position.x - middle.position.x;
+			return (offset, bar.transform.localScale.x / 2f);
 		}
 
 		static void Walk(GameObject g, StringBuilder sb)

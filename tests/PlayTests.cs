@@ -51,6 +51,26 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ShowTellsWhereTheSlidingBridgeIsSoATapLandsItOnTheBar()
+		{
+			Session s = Session.PastTutorial();
+			Assert.DoesNotContain("from the bar's middle", s.Show());
+			s.Run("tap", "wait 3");
+			for (int i = 0; i < 200; i++)
+			{
+				var line = System.Text.RegularExpressions.Regex.Match(s.Show(), @"bridge (-?[0-9.]+) from the bar's middle \(the bar reaches [0-9.]+ each side\)");
+				Assert.True(line.Success, "no bridge line");
+				if (System.Math.Abs(float.Parse(line.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture)) < 0.2f) break;
+				s.Run("wait 0.05");
+			}
+			s.Run("tap");
+			Assert.DoesNotContain("from the bar's middle", s.Show());
+			s.Wait(1);
+			Assert.Equal(1, (int)s.Field<CodeStage.AntiCheat.ObscuredTypes.ObscuredInt>(s.Game, "Score"));
+			Assert.False(s.Logged("FailToPlaceBridge"));
+		}
+
+		[Fact]
 		public void BridgeOffTheBarFallsToTheGroundAndEndsTheRun()
 		{
 			Session s = FinishTutorial();

@@ -108,15 +108,8 @@ namespace Tests
 		{
 			for (int i = 0; i < timeout * 60; i++)
 			{
-				GameObject bridge = Field<GameObject>(Game, "Bridge");
-				GameObject bar = Field<GameObject>(Game, "Bar");
-				if (bridge != null && bar != null && Field<bool>(Game, "EnableTouch"))
-				{
-					Transform inner = bar.GetComponent<BarController>().Bar.transform;
-					float dir = Mathf.Round(bar.transform.rotation.eulerAngles.y);
-					float across = dir == 90 || dir == 270 ? bridge.transform.position.z - inner.position.z : bridge.transform.position.x - inner.position.x;
-					if (Math.Abs(across - offset) < 0.06f) { Run("tap"); return; }
-				}
+				var slide = Commands.SlidingBridge();
+				if (slide != null && Math.Abs(slide.Value.offset - offset) < 0.06f) { Run("tap"); return; }
 				Engine.Frame();
 			}
 			Assert.Fail("no bridge to drop");
