@@ -81,6 +81,24 @@ namespace Tests
 		}
 
 		[Fact]
+		public void DeclinedRunShowsTheCrossPromotionWhoseButtonOpensItsLinkAndCountsTheClick()
+		{
+			string folder = System.AppContext.BaseDirectory;
+			while (!System.IO.Directory.Exists(System.IO.Path.Combine(folder, "stubs", "CrossPromote"))) folder = System.IO.Path.GetDirectoryName(folder);
+			System.Environment.SetEnvironmentVariable("CROSSPROMOTE_SERVER", new System.Uri(System.IO.Path.Combine(folder, "stubs", "CrossPromote")).AbsoluteUri);
+			try
+			{
+				Session s = Session.PastTutorial().Declined();
+				Assert.Contains("button CrossPromoteButton", s.Show());
+				s.Press("CrossPromoteButton");
+				Assert.True(s.Logged("Application.OpenURL: https://store.example/app/promoted-game"));
+				Assert.DoesNotContain("CrossPromoteButton", s.Show());
+				Assert.Equal(2, PlayerPrefs.GetInt("PromotedGame"));
+			}
+			finally { System.Environment.SetEnvironmentVariable("CROSSPROMOTE_SERVER", null); }
+		}
+
+		[Fact]
 		public void RestartReloadsTheThemeAndCountsTheGame()
 		{
 			Session s = Session.AtSecondWall(0);

@@ -200,9 +200,14 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A real HTTP request; isDone when it has an answer or an error.</summary>
+	/// <summary>
+	/// A real HTTP request, or a file:// read; isDone when it has an answer or an error. The
+	/// environment variable CROSSPROMOTE_SERVER, where set, takes the place of the leading
+	/// https://crosspromote.example of an address (stubs/CrossPromote stands in for that server).
+	/// </summary>
 	public class WWW
 	{
+		const string CrossPromoteServer = "https://crosspromote.example";
 		public string url;
 		public bool isDone { get; private set; }
 		public string error { get; private set; }
@@ -213,10 +218,20 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			this.url = url;
+			string server = Environment.GetEnvironmentVariable("CROSSPROMOTE_SERVER");
+			if (!string.IsNullOrEmpty(server) && url.StartsWith(CrossPromoteServer)) url = server + url.Substring(CrossPromoteServer.Length);
 			Task.Run(async () =>
 			{
 				try
 				{
+					if (url.StartsWith("file://"))
+					{
+						string path = new Uri(url).LocalPath;
+						if (File.Exists(path)) { bytes = File.ReadAllBytes(path); text = System.Text.Encoding.UTF8.GetString(bytes); }
+						else error = "404 Not Found";
+						isDone = true;
+						return;
+					}
 					HttpResponseMessage r = await client.GetAsync(url);
 					bytes = await r.Content.ReadAsByteArrayAsync();
 					text = System.Text.Encoding.UTF8.GetString(bytes);
