@@ -182,10 +182,8 @@ namespace Player
 			if (game == null || Get<bool>(game, "MainMenuScreen") || !Get<bool>(game, "EnableTouch") || !Get<bool>(game, "GameStart") || Get<bool>(game, "GameOver")) return null;
 			GameObject bridge = Get<GameObject>(game, "Bridge"), bar = Get<GameObject>(game, "Bar");
 			if (bridge == null || bar == null) return null;
-			Transform middle = bar.GetComponent<BarController>().Bar.transform;
-			float direction = Mathf.Round(bar.transform.rotation.eulerAngles.y);
-			float offset = direction == 90f || direction == 270f ? bridge.transform.position.z - middle.position.z : bridge.transform.position.x - middle.position.x;
-			return (offset, bar.transform.localScale.x / 2f);
+			MethodInfo offsetFromBar = typeof(BridgeController).GetMethod("GetOffsetFromBar", BindingFlags.Instance | BindingFlags.NonPublic);
+			return ((float)offsetFromBar.Invoke(bridge.GetComponent<BridgeController>(), null), bar.transform.localScale.x / 2f);
 		}
 
 		static void Walk(GameObject g, StringBuilder sb)
