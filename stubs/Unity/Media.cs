@@ -227,15 +227,16 @@ namespace UnityEngine
 					if (url.StartsWith("file://"))
 					{
 						string path = new Uri(url).LocalPath;
-						if (File.Exists(path)) { bytes = File.ReadAllBytes(path); text = System.Text.Encoding.UTF8.GetString(bytes); }
+						if (File.Exists(path)) bytes = File.ReadAllBytes(path);
 						else error = "404 Not Found";
-						isDone = true;
-						return;
 					}
-					HttpResponseMessage r = await client.GetAsync(url);
-					bytes = await r.Content.ReadAsByteArrayAsync();
+					else
+					{
+						HttpResponseMessage r = await client.GetAsync(url);
+						bytes = await r.Content.ReadAsByteArrayAsync();
+						if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
+					}
 					text = System.Text.Encoding.UTF8.GetString(bytes);
-					if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
 				}
 				catch (Exception e) { error = e.InnerException?.Message ?? e.Message; }
 				isDone = true;
