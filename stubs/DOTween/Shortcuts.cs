@@ -22,11 +22,11 @@ namespace DG.Tweening
 		public static Tweener DOMove(this Transform t, Vector3 endValue, float duration) =>
 			Vector(t, duration, () => t.position, v => t.position = v, _ => endValue);
 		public static Tweener DOMoveX(this Transform t, float endValue, float duration) =>
-			Vector(t, duration, () => t.position, v => t.position = v, f => new Vector3(endValue, f.y, f.z));
+			Vector(t, duration, () => t.position, v => t.position = new Vector3(v.x, t.position.y, t.position.z), f => new Vector3(endValue, f.y, f.z));
 		public static Tweener DOMoveZ(this Transform t, float endValue, float duration) =>
-			Vector(t, duration, () => t.position, v => t.position = v, f => new Vector3(f.x, f.y, endValue));
+			Vector(t, duration, () => t.position, v => t.position = new Vector3(t.position.x, t.position.y, v.z), f => new Vector3(f.x, f.y, endValue));
 		public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration) =>
-			Vector(t, duration, () => t.localPosition, v => t.localPosition = v, f => new Vector3(endValue, f.y, f.z));
+			Vector(t, duration, () => t.localPosition, v => t.localPosition = new Vector3(v.x, t.localPosition.y, t.localPosition.z), f => new Vector3(endValue, f.y, f.z));
 		public static Tweener DOBlendableMoveBy(this Transform t, Vector3 byValue, float duration) =>
 			To(t, duration, null, d => t.position += byValue * d, true);
 		public static Tweener DOBlendableLocalMoveBy(this Transform t, Vector3 byValue, float duration) =>
@@ -97,11 +97,11 @@ namespace DG.Tweening
 			Vector(t, duration, () => t.localScale, v => t.localScale = v, _ => endValue);
 		public static Tweener DOScale(this Transform t, float endValue, float duration) => DOScale(t, Vector3.one * endValue, duration);
 		public static Tweener DOScaleX(this Transform t, float endValue, float duration) =>
-			Vector(t, duration, () => t.localScale, v => t.localScale = v, f => new Vector3(endValue, f.y, f.z));
+			Vector(t, duration, () => t.localScale, v => t.localScale = new Vector3(v.x, t.localScale.y, t.localScale.z), f => new Vector3(endValue, f.y, f.z));
 		public static Tweener DOScaleY(this Transform t, float endValue, float duration) =>
-			Vector(t, duration, () => t.localScale, v => t.localScale = v, f => new Vector3(f.x, endValue, f.z));
+			Vector(t, duration, () => t.localScale, v => t.localScale = new Vector3(t.localScale.x, v.y, t.localScale.z), f => new Vector3(f.x, endValue, f.z));
 		public static Tweener DOScaleZ(this Transform t, float endValue, float duration) =>
-			Vector(t, duration, () => t.localScale, v => t.localScale = v, f => new Vector3(f.x, f.y, endValue));
+			Vector(t, duration, () => t.localScale, v => t.localScale = new Vector3(t.localScale.x, t.localScale.y, v.z), f => new Vector3(f.x, f.y, endValue));
 
 		public static Tweener DOPunchScale(this Transform t, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1)
 		{
