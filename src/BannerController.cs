@@ -149,7 +149,7 @@ public class BannerController : MonoBehaviour
 
     public void ShowBannerEarnedCoins(int earnedCoins)
     {
-        UpdateCoinsEarnedText(30);
+        UpdateCoinsEarnedText(earnedCoins);
         Show(bannerEarnedCoins, midTierBannerPosition, 2f, true);
         // 200 coins is the chest threshold; UpdateBannerCoinsToGoText and ManageBanners use the
         // same number.

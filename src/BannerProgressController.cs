@@ -203,8 +203,9 @@ public class BannerProgressController : MonoBehaviour
         canvasInstance.PlayCountingScoreSFX();
         float i = (float)fromScore;
         float decrement = (float)distanceToAnimate / (float)(interval);
-        // Truncating to int ends the loop even if float steps leave a fraction above the target.
-        while ((int)i > toScore)
+        // Compared as a float, so a fractional step (a distance under 20) still counts down to the
+        // target; a step that lands a hair above it takes one more.
+        while (i > toScore)
         {
             i -= (decrement);
             crownProgressLabel.text = Mathf.CeilToInt(i) + " UNTIL CROWN";
@@ -253,7 +254,7 @@ public class BannerProgressController : MonoBehaviour
         canvasInstance.PlayCountingScoreSFX();
         float i = (float)fromScore;
         float decrement = (float)distanceToAnimate / (float)(interval);
-        while ((int)i > toScore)
+        while (i > toScore)
         {
             i -= (decrement);
             carProgressLabel.text = Mathf.CeilToInt(i) + " UNTIL " + labelToUpdate + " EDITION";

@@ -278,15 +278,15 @@ public class CarClass : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Moves up one level once progress reaches the threshold and saves. nextCarLevelRequirement is
-	/// not changed here, so it holds the old value until the next CreateNewCar, and leftover points
-	/// above the threshold are dropped.
+	/// Moves up one level once progress reaches the threshold, sets the new level's threshold as
+	/// CreateNewCar does, and saves. Leftover points above the threshold are dropped.
 	/// </summary>
 	public bool IsCarUpgraded()
 	{
 		if(carScoreProgress>=nextCarLevelRequirement)
 		{
 			carLevel = (CarLevel)((int)carLevel+1);
+			nextCarLevelRequirement = carLevel == CarLevel.carSilver ? 1000 : 100000;
 			carScoreProgress = 0;
 			SaveCar();
 			return true;

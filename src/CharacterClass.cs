@@ -135,14 +135,15 @@ public class CharacterClass : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Unlike IsCarUpgraded, this does not save and leaves the threshold unchanged; the caller
-	/// saves.
+	/// Unlike IsCarUpgraded, this does not save; the caller saves. The threshold doubles for the
+	/// new crown, as CreateNewCharacter sets it, and gold's is out of reach.
 	/// </summary>
 	public bool IsCharacterUpgraded()
 	{
 		if(charScoreProgress>=nextCrownRequirement)
 		{
 			crownLevel = (CrownLevel)((int)crownLevel+1);
+			nextCrownRequirement = crownLevel == CrownLevel.crownGold ? 100000 : nextCrownRequirement * 2;
 			charScoreProgress = 0;
 			Debug.Log("increase crown got to "+crownLevel);
 			

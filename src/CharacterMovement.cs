@@ -81,11 +81,12 @@ public class CharacterMovement : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Kills any running arm tweens before easing both arms back to rest, so an earlier wave cannot
-	/// override the reset.
+	/// Kills any running arm tweens and head turn before easing both arms back to rest, so an
+	/// earlier wave cannot override the reset nor a late turn start tracking again.
 	/// </summary>
 	public void ResetSetLookingAt () {
 		shouldLookAt = false;
+		DOTween.Kill(this);
 		arm_Left.transform.DOKill();
 		arm_Right.transform.DOKill();
 		arm_Right.transform.DOLocalRotate(new Vector3(0f,0f,0f),0.1f);
@@ -113,7 +114,7 @@ public class CharacterMovement : MonoBehaviour
 		// The turn keeps the head's own height so the head only yaws toward the target and never
 		// tilts up or down. Per-frame tracking in Update starts only after this 0.35 s turn
 		// completes.
-		head.transform.DOLookAt(new Vector3(objectToLookAt.transform.position.x,head.transform.position.y,objectToLookAt.transform.position.z),0.35f).OnComplete( ()=>{
+		head.transform.DOLookAt(new Vector3(objectToLookAt.transform.position.x,head.transform.position.y,objectToLookAt.transform.position.z),0.35f).SetId(this).OnComplete( ()=>{
 			shouldLookAt = true;
 		});
 	}
@@ -141,6 +142,8 @@ public class CharacterMovement : MonoBehaviour
 		// do the rotation the same
 		expressionList[(int)expression].transform.eulerAngles = head.transform.eulerAngles;
 		
+		// The hidden face's tweens (a happy face's endless bobbing) stop with it.
+		head.transform.DOKill();
 		head.SetActive(false);
 		// The head field is reassigned to the active expression object, so every later tween and
 		// LookAt in this class acts on whichever face is showing, not on a fixed bone.
@@ -323,6 +326,7 @@ public class CharacterMovement : MonoBehaviour
 	/// </summary>
 	public void ShowPanic () {
 		shouldLookAt = false;
+		DOTween.Kill(this);
 		head.transform.DOLocalRotate(new Vector3(0f,330f,0f),0.2f).SetEase(Ease.Linear);
 		head.transform.DOLocalRotate(new Vector3(0f,30f,0f),0.2f).SetEase(Ease.Linear).SetDelay(0.5f).OnComplete(ShowPanicFace);
 	}

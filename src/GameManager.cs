@@ -729,7 +729,7 @@ public class GameManager : MonoBehaviour
             waitTime = 4.3f;
         } else
         {
-            if (UnityEngine.Random.Range(0, 2) <= 1)
+            if (UnityEngine.Random.Range(0, 2) < 1)
             {
                 waitTime = 3.53f;
             } else
@@ -1731,11 +1731,11 @@ public class GameManager : MonoBehaviour
         Bar.name = "Bar";
         Vector3 eulerRotation = Bar.transform.rotation.eulerAngles;
         eulerRotation.y = Rotation;
-        // Read before the scale is set: the bar starts at the previous thickness and then eases to
-        // the new one.
-        float lastBarTickness = GetBarThickness();
         Bar.transform.rotation = Quaternion.Euler(eulerRotation);
         Bar.transform.localScale = new Vector3(currentBarThickness, currentBarThickness, 0.01f);
+        // Read after the scale is set: the bar starts at the previous thickness and then eases to
+        // the new one.
+        float lastBarTickness = GetBarThickness();
         // The bridge is built when the z growth ends.
         Bar.transform.DOScaleZ(NumberOfBridges, 0.25f).OnComplete(() => { CreateBridgeForLevel(Level, Rotation, NumberOfBridges); });
         Bar.transform.DOScaleX(lastBarTickness, 0.2f).SetDelay(0.5f);

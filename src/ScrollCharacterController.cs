@@ -19,10 +19,10 @@ public class ScrollCharacterController : MonoBehaviour
     }
 
     /// <summary>
-    /// Entering a 2D trigger grows this entry to 2.25 over 0.35 seconds and hands its number to the
+    /// Entering a trigger grows this entry to 2.25 over 0.35 seconds and hands its number to the
     /// selection setter.
     /// </summary>
-    void OnTriggerEnter2D(Collider2D other)
+    void OnTriggerEnter(Collider other)
     {
         this.gameObject.transform.DOScale(2.25f, 0.35f);
 

@@ -95,7 +95,11 @@ public class ScrollCharacterGenerator : MonoBehaviour
             {
                 for (int x2 = 0; x2 < car.transform.childCount; x2++)
                 {
-                    car.transform.GetChild(x2).GetComponent<MeshRenderer>().sharedMaterial = playerController.blackAndWhite;
+                    // CarParticle is skipped, as in MakeCharacterAlive.
+                    if (car.transform.GetChild(x2).name != "CarParticle")
+                    {
+                        car.transform.GetChild(x2).GetComponent<MeshRenderer>().sharedMaterial = playerController.blackAndWhite;
+                    }
                 }
             }
             else

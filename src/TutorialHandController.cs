@@ -22,6 +22,7 @@ public class TutorialHandController : MonoBehaviour {
 
     public void AutoAnimateForTutorial(){ //call this in the trigger boxes for callouts etc if you need the finger to start animating
         shouldAnimate = true;
+        StopCoroutine("AnimatingTap");
         StartCoroutine("AnimatingTap");
     }
 

@@ -113,6 +113,7 @@ public class UnlockingController : MonoBehaviour
 
 	public void StartAnimatingChest(bool shouldOpenImmediate, GameObject car)
 	{
+		objectToUnlockIsACharacter = false;
 		objectToUnlock = car;
 		objectToUnlock.transform.position = new Vector3(0, 0, -1);
 		Vector3 rotation = objectToUnlock.transform.rotation.eulerAngles;
@@ -168,7 +169,7 @@ public class UnlockingController : MonoBehaviour
 
 		if (shouldOpenImmediate)
 		{
-			chest.GetComponent<ChestController>().unlockSound = newUnlock;
+			chest.GetComponent<ChestController>().unlockSound = Comments.text == "NEW!" ? newUnlock : duplicateUnlock;
 			// Opening waits for the chest to finish scaling in, and passes false so nothing is
 			// saved on this path.
 			chest.transform.DOScale(Vector3.one, 0.25f).OnComplete(() =>

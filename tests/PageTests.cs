@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -76,6 +77,9 @@ namespace Tests
 			s.Run("drag OldCharacterScrollView -4", "wait 2");
 			Assert.Contains("MUSCLE CAR", s.Show());
 			Assert.Equal((int)CarClass.CarType.car3Type, PlayerPrefs.GetInt("SelectedCar"));
+			float Scale(string name) => Engine.LiveObjects.Single(g => g.name == name && g.GetComponent<ScrollCharacterController>() != null).transform.localScale.x;
+			Assert.Equal(2.25f, Scale("MUSCLE CAR"), 2);
+			Assert.Equal(1.5f, Scale("CITY CAR"), 2);
 			s.Press("BackButton");
 			Assert.Contains("TAP TO PLAY", s.Show());
 		}

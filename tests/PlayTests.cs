@@ -71,6 +71,24 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AHiddenFaceStopsBobbingAndAResetStopsAHeadTurnUnderWay()
+		{
+			Session s = Session.PastTutorial();
+			CharacterMovement character = s.Field<CharacterMovement>(s.Game.player, "characterMovement");
+			GameObject happy = character.expressionList[(int)CharacterMovement.CharacterExpression.expressionHappy];
+			s.Game.player.ShowHappy();
+			s.Wait(0.5f);
+			s.Game.player.ShowCharacterCrying();
+			s.Wait(1);
+			Assert.False(DG.Tweening.DOTween.IsTweening(happy.transform));
+			s.Game.player.SetPlayerToLookAndPanTo(happy);
+			s.Wait(0.1f);
+			s.Game.player.ResetPlayerToLookAt();
+			s.Wait(0.5f);
+			Assert.False(s.Field<bool>(character, "shouldLookAt"));
+		}
+
+		[Fact]
 		public void BridgeOffTheBarFallsToTheGroundAndEndsTheRun()
 		{
 			Session s = FinishTutorial();

@@ -13,6 +13,7 @@ namespace Tests
 			car.CreateNewCar(CarClass.CarType.car3Type);
 			Assert.False(car.IncrementCarScoreBy(499));
 			Assert.True(car.IncrementCarScoreBy(150));
+			Assert.Equal(1000, car.nextCarLevelRequirement);
 			var saved = new CarClass();
 			saved.CreateNewCar(CarClass.CarType.car3Type);
 			Assert.Equal(CarClass.CarLevel.carSilver, saved.carLevel);
@@ -30,6 +31,7 @@ namespace Tests
 			var character = new CharacterClass();
 			character.CreateNewCharacter(CharacterClass.CharacterType.boyCharacter);
 			Assert.True(character.IncrementCharacterScoreBy(250));
+			Assert.Equal(500, character.nextCrownRequirement);
 			var saved = new CharacterClass();
 			saved.CreateNewCharacter(CharacterClass.CharacterType.boyCharacter);
 			Assert.Equal(CharacterClass.CrownLevel.crownWood, saved.crownLevel);

@@ -24,6 +24,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void CarChestAfterACharacterChestUnlocksAndSavesTheCar()
+		{
+			Session s = Session.PastTutorial(250).Declined();
+			s.Press("bannerUnlockChestButton");
+			UnlockingController unlocking = s.Game.Canvas.Unlocking;
+			GameObject character = Object.Instantiate(s.Game.player.CharacterList[1]);
+			character.AddComponent<CharacterClass>().CreateNewCharacter(CharacterClass.CharacterType.momCharacter);
+			unlocking.StartUnlockingChestForCharacter(character);
+			unlocking.OpenTheChest(true);
+			GameObject car = Object.Instantiate(s.Game.player.CarList[1]);
+			car.AddComponent<CarClass>().CreateNewCar(CarClass.CarType.car2Type);
+			unlocking.StartAnimatingChest(false, car);
+			unlocking.OpenTheChest(true);
+			var saved = new CarClass();
+			saved.CreateNewCar(CarClass.CarType.car2Type);
+			Assert.True(saved.unlocked);
+		}
+
+		[Fact]
 		public void FullCarBarShowsTheSilverEditionThenTheGameOverMenu()
 		{
 			var s = new Session();
@@ -33,7 +52,9 @@ namespace Tests
 			car.SaveCar();
 			s.ToTitleSkippingTutorial().Declined();
 			s.Wait(3);
-			Assert.Contains("Silver Edition", s.Show());
+			string screen = s.Show();
+			Assert.Contains("Silver Edition", screen);
+			Assert.Contains("SILVER EDITION UNLOCKED", screen);
 			s.Press("UnlockingCloseButton");
 			Assert.Contains("button RestartButton", s.Show());
 		}
@@ -50,6 +71,7 @@ namespace Tests
 			s.Wait(8);
 			string screen = s.Show();
 			Assert.Contains("WOOD CROWN", screen);
+			Assert.Contains("CROWN REACHED", screen);
 			Assert.Contains("x4", screen);
 			s.Press("UnlockingContinueButton");
 			Assert.Contains("button RestartButton", s.Show());
