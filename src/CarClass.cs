@@ -250,15 +250,15 @@ public class CarClass : MonoBehaviour {
 		
 		if(ES2.Exists(savedCarString))
 		{
-			CarClass tempLoadedCherect = ES2.Load<CarClass>(savedCarString);
+			CarClass loadedCar = ES2.Load<CarClass>(savedCarString);
 			
-			carScoreProgress = tempLoadedCherect.carScoreProgress;
-			unlocked = tempLoadedCherect.unlocked;
-			carLevel = tempLoadedCherect.carLevel;
-			selectedCarLevel = tempLoadedCherect.selectedCarLevel;
+			carScoreProgress = loadedCar.carScoreProgress;
+			unlocked = loadedCar.unlocked;
+			carLevel = loadedCar.carLevel;
+			selectedCarLevel = loadedCar.selectedCarLevel;
 			// The saved price wins over the table, so a localised price set earlier survives
 			// restarts.
-			carPrice = tempLoadedCherect.carPrice;
+			carPrice = loadedCar.carPrice;
 			
 			// The threshold is not saved, so it is rebuilt from the level. Gold's 100000 is never
 			// reached in play because IncrementCarScoreBy stops at gold.

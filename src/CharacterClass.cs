@@ -111,12 +111,12 @@ public class CharacterClass : MonoBehaviour {
 		
 		if(ES2.Exists(savedCharacterString))
 		{
-			CharacterClass tempLoadedCherect = ES2.Load<CharacterClass>(savedCharacterString);
+			CharacterClass loadedCharacter = ES2.Load<CharacterClass>(savedCharacterString);
 			
-			charScoreProgress = tempLoadedCherect.charScoreProgress;
-			unlocked = tempLoadedCherect.unlocked;
-			crownLevel = tempLoadedCherect.crownLevel;
-			charPrice = tempLoadedCherect.charPrice;
+			charScoreProgress = loadedCharacter.charScoreProgress;
+			unlocked = loadedCharacter.unlocked;
+			crownLevel = loadedCharacter.crownLevel;
+			charPrice = loadedCharacter.charPrice;
 			
 			// crownNone has no case, so it keeps the 250 set above.
 			switch(crownLevel)

@@ -473,7 +473,7 @@ public class GameManager : MonoBehaviour
     /// Waits for end of frame so the screenshot camera renders the finished scene. The temporary
     /// render texture is released after the pixels are read.
     /// </summary>
-    private IEnumerator TakingSnapShot(bool shouldShowPolariod)
+    private IEnumerator TakingSnapShot(bool shouldShowPolaroid)
     {
         yield return new WaitForEndOfFrame();
         int resWidth = Screen.width;
@@ -505,7 +505,7 @@ public class GameManager : MonoBehaviour
         RectTransform trans = PolaroidButton.GetComponent<RectTransform>();
         PolaroidButton.GetComponent<Image>().sprite = NewSprite;
 
-        if (shouldShowPolariod)
+        if (shouldShowPolaroid)
         {
             Canvas.ShowPolaroid(false);
         }
@@ -1735,11 +1735,11 @@ public class GameManager : MonoBehaviour
         Bar.transform.localScale = new Vector3(currentBarThickness, currentBarThickness, 0.01f);
         // Read after the scale is set: the bar starts at the previous thickness and then eases to
         // the new one.
-        float lastBarTickness = GetBarThickness();
+        float barThickness = GetBarThickness();
         // The bridge is built when the z growth ends.
         Bar.transform.DOScaleZ(NumberOfBridges, 0.25f).OnComplete(() => { CreateBridgeForLevel(Level, Rotation, NumberOfBridges); });
-        Bar.transform.DOScaleX(lastBarTickness, 0.2f).SetDelay(0.5f);
-        Bar.transform.DOScaleY(lastBarTickness, 0.2f).SetDelay(0.5f);// adjust thickness 
+        Bar.transform.DOScaleX(barThickness, 0.2f).SetDelay(0.5f);
+        Bar.transform.DOScaleY(barThickness, 0.2f).SetDelay(0.5f);// adjust thickness 
 
 
         if (CurrentWall.Direction == 0)

@@ -16,7 +16,7 @@ public class PanelObjectController : MonoBehaviour {
 
 		float originalPosition = 3.1f;
 		float originalY = -50f;
-		float Namex = 4f;
+		float spacingX = 4f;
 		// Each list position doubles as the CarType value, so CarList order must match that enum.
 		for(int i = 0; i < player.CarList.Count ; i++)
 		{
@@ -33,7 +33,7 @@ public class PanelObjectController : MonoBehaviour {
 			CarObject.name = CarObject.GetComponent<CarClass> ().carName;
 			CarObject.layer = 13;
 			// Cars are spaced 4 units apart starting at 3.1; car 2 lands at x = 3.1 + 8 = 11.1.
-			CarObject.transform.position = new Vector3 (originalPosition + Namex * i, originalY, 0f);
+			CarObject.transform.position = new Vector3 (originalPosition + spacingX * i, originalY, 0f);
 			// Passing false keeps the local values, so the position set above is read relative to
 			// this panel.
 			CarObject.transform.SetParent (this.transform, false);

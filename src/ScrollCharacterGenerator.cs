@@ -76,54 +76,54 @@ public class ScrollCharacterGenerator : MonoBehaviour
         for (int i = 0; i < playerController.CharacterList.Count; i++)
         {
 
-            GameObject car = (GameObject)Instantiate(playerController.CharacterList[i]);
-            car.AddComponent<CharacterClass>();
-            CharacterClass tempCarClass = car.GetComponent<CharacterClass>();
+            GameObject character = (GameObject)Instantiate(playerController.CharacterList[i]);
+            character.AddComponent<CharacterClass>();
+            CharacterClass characterClass = character.GetComponent<CharacterClass>();
             // CharacterList order must match the CharacterType enum order.
-            tempCarClass.CreateNewCharacter((CharacterClass.CharacterType)i);
-            CharacterMovement tempCarMovement = car.GetComponent<CharacterMovement>();
-            tempCarMovement.SetCharacterStatInstance(tempCarClass);
-            car.name = car.GetComponent<CharacterClass>().charName;
+            characterClass.CreateNewCharacter((CharacterClass.CharacterType)i);
+            CharacterMovement characterMovement = character.GetComponent<CharacterMovement>();
+            characterMovement.SetCharacterStatInstance(characterClass);
+            character.name = character.GetComponent<CharacterClass>().charName;
             // Layer 15 goes on the root and its direct children only. Deeper descendants keep
             // their own layer.
-            car.layer = 15;
-            for (int y2 = 0; y2 < car.transform.childCount; y2++)
+            character.layer = 15;
+            for (int y2 = 0; y2 < character.transform.childCount; y2++)
             {
-                car.transform.GetChild(y2).GetComponent<Transform>().gameObject.layer = 15;
+                character.transform.GetChild(y2).GetComponent<Transform>().gameObject.layer = 15;
             }
-            if (!car.GetComponent<CharacterClass>().unlocked)
+            if (!character.GetComponent<CharacterClass>().unlocked)
             {
-                for (int x2 = 0; x2 < car.transform.childCount; x2++)
+                for (int x2 = 0; x2 < character.transform.childCount; x2++)
                 {
                     // CarParticle is skipped, as in MakeCharacterAlive.
-                    if (car.transform.GetChild(x2).name != "CarParticle")
+                    if (character.transform.GetChild(x2).name != "CarParticle")
                     {
-                        car.transform.GetChild(x2).GetComponent<MeshRenderer>().sharedMaterial = playerController.blackAndWhite;
+                        character.transform.GetChild(x2).GetComponent<MeshRenderer>().sharedMaterial = playerController.blackAndWhite;
                     }
                 }
             }
             else
             {
-                car.transform.DOBlendableLocalRotateBy(Vector3.up * 360, 5, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
+                character.transform.DOBlendableLocalRotateBy(Vector3.up * 360, 5, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
             }
-            tempCarMovement.ShowCrown();
-            Vector3 tempAngle = car.transform.rotation.eulerAngles;
+            characterMovement.ShowCrown();
+            Vector3 tempAngle = character.transform.rotation.eulerAngles;
             tempAngle.y = 150;
             // Only yaw is forced to 150, and the x and z angles are kept. SetParent(false) below
             // turns it into the local rotation.
-            car.transform.rotation = Quaternion.Euler(tempAngle);
-            car.transform.position = new Vector3(x + (offset * i), y, 0);
-            car.transform.SetParent(transform, false);
-            car.AddComponent<CharacterScrollerController>();
-            car.GetComponent<CharacterScrollerController>().SetCharacterPageManager(CharacterPage.GetComponent<CharacterPageManager>());
-            car.AddComponent<BoxCollider>();
-            car.GetComponent<BoxCollider>().center = new Vector3(-0.000160031f, 0.5063908f, -0.1302695f);
-            car.GetComponent<BoxCollider>().size = new Vector3(0.5498356f, 1.10912f, 0.739518f);
-            car.AddComponent<Rigidbody>();
+            character.transform.rotation = Quaternion.Euler(tempAngle);
+            character.transform.position = new Vector3(x + (offset * i), y, 0);
+            character.transform.SetParent(transform, false);
+            character.AddComponent<CharacterScrollerController>();
+            character.GetComponent<CharacterScrollerController>().SetCharacterPageManager(CharacterPage.GetComponent<CharacterPageManager>());
+            character.AddComponent<BoxCollider>();
+            character.GetComponent<BoxCollider>().center = new Vector3(-0.000160031f, 0.5063908f, -0.1302695f);
+            character.GetComponent<BoxCollider>().size = new Vector3(0.5498356f, 1.10912f, 0.739518f);
+            character.AddComponent<Rigidbody>();
             // Kinematic, so physics never moves the character while the box collider stays in
             // place.
-            car.GetComponent<Rigidbody>().isKinematic = true;
-            CharacterScrollList.Add(car);
+            character.GetComponent<Rigidbody>().isKinematic = true;
+            CharacterScrollList.Add(character);
         }
     }
 }
