@@ -57,7 +57,7 @@ public class BarController : MonoBehaviour
     {
 
 
-        GameObject temp = Instantiate(CoinPrefab, position, Quaternion.identity) as GameObject;
+        GameObject temp = Instantiate(CoinPrefab, position, Quaternion.identity);
         temp.GetComponent<CoinController>().SetBarInstance(Bar);
         temp.GetComponent<CoinController>().ActivateCoinWithDelay(0.25f);
         temp.GetComponent<CoinController>().BridgeIndex = BridgeIndex;

@@ -20,7 +20,6 @@ public class ButtonBlinkingController : MonoBehaviour {
 	}
 
 	IEnumerator BlinkButton() {
-		int doubleWait = 0;
 		while(shouldBlink) {
 			var tempColorBlock = button.colors;
 			tempColorBlock.normalColor = Color.black;
@@ -30,7 +29,6 @@ public class ButtonBlinkingController : MonoBehaviour {
 			tempColorBlock.normalColor = Color.white;
 			button.colors = tempColorBlock;
 			yield return new WaitForSeconds(.4f);
-			doubleWait++;
 		}
 	}
 

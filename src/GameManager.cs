@@ -297,7 +297,6 @@ public class GameManager : MonoBehaviour
 
         Sprite NewSprite = Sprite.Create(wwwLoadImage.texture, new Rect(0, 0, wwwLoadImage.texture.width, wwwLoadImage.texture.height), new Vector2(0, 0), 100.0f);
 
-        RectTransform trans = CrossPromoteButton.GetComponent<RectTransform>();
         CrossPromoteButton.GetComponent<Image>().sprite = NewSprite;
 
         yield return wwwIOSLinkText;
@@ -328,18 +327,18 @@ public class GameManager : MonoBehaviour
 
     public int GetCurrentLevel()
     {
-        return (int) CurrentLevel;
+        return CurrentLevel;
     }
 
     private void Awake()
     {
         Instance = this;
         Shader.WarmupAllShaders();
-        Canvas.GetComponent<CanvasController>().SetGameManagerInstance(Instance);
+        Canvas.SetGameManagerInstance(Instance);
         // Selections are stored as plain ints in PlayerPrefs and held in obscured fields in
         // memory.
-        SelectedCar = (ObscuredInt)PlayerPrefs.GetInt("SelectedCar");
-        SelectedCharacter = (ObscuredInt)PlayerPrefs.GetInt("SelectedCharacter");
+        SelectedCar = PlayerPrefs.GetInt("SelectedCar");
+        SelectedCharacter = PlayerPrefs.GetInt("SelectedCharacter");
 
         isCarRandom = PlayerPrefs.GetInt("IsCarRandom");
         isCharacterRandom = PlayerPrefs.GetInt("IsCharacterRandom");
@@ -502,7 +501,6 @@ public class GameManager : MonoBehaviour
         screenShot.LoadImage(bytes);
         Sprite NewSprite = Sprite.Create(screenShot, new Rect(0, 0, screenShot.width, screenShot.height), new Vector2(0, 0), 100.0f);
 
-        RectTransform trans = PolaroidButton.GetComponent<RectTransform>();
         PolaroidButton.GetComponent<Image>().sprite = NewSprite;
 
         if (shouldShowPolaroid)
@@ -588,7 +586,7 @@ public class GameManager : MonoBehaviour
         CameraAndBridgeOffset = new Vector3(-14.07f, 11.81f, -15.69f);
 
         // The saved level is never below 1. The endless mode uses its own keys.
-        CurrentLevel = (ObscuredInt)(Mathf.Max(PlayerPrefs.GetInt(CurrentLevelString), 1));
+        CurrentLevel = Mathf.Max(PlayerPrefs.GetInt(CurrentLevelString), 1);
 
         // A first launch stores -10 as distance. A negative distance selects the first-wall prefab
         // and skips the fake starting bridges.
@@ -598,7 +596,7 @@ public class GameManager : MonoBehaviour
             DistanceTravelled = -10;
             PlayerPrefs.SetInt("DistanceTravelled", DistanceTravelled);
         }
-        DistanceTravelled = (ObscuredInt)PlayerPrefs.GetInt("DistanceTravelled");
+        DistanceTravelled = PlayerPrefs.GetInt("DistanceTravelled");
 
         if (!flowInstance.hasShownSplashScreen)
         {
@@ -616,7 +614,7 @@ public class GameManager : MonoBehaviour
 
         BridgeGameObjectTempArray = new List<GameObject>();
 
-        LevelAchieved = (ObscuredInt)PlayerPrefs.GetInt(LevelAchievedString);
+        LevelAchieved = PlayerPrefs.GetInt(LevelAchievedString);
 
         Application.targetFrameRate = 60;
 
@@ -625,10 +623,10 @@ public class GameManager : MonoBehaviour
         BridgeScorePerfect = 0;
 
         CoinGameObjectTempArray = new List<GameObject>();
-        CoinCollected = (ObscuredInt)PlayerPrefs.GetInt("CoinsCollected");
-        Canvas.SetLabelCoinForAnimationTo((int)CoinCollected);
+        CoinCollected = PlayerPrefs.GetInt("CoinsCollected");
+        Canvas.SetLabelCoinForAnimationTo(CoinCollected);
         Canvas.UpdateCoinLabel();
-        Instance.BestScore = (ObscuredInt)PlayerPrefs.GetInt("BestScore");
+        Instance.BestScore = PlayerPrefs.GetInt("BestScore");
         Instance.BestScoreLabel.GetComponent<TextMeshProUGUI>().text = "BEST: " + Instance.BestScore.ToString();
 
         // Continue pricing and the continue count reset with each scene load.
@@ -645,9 +643,9 @@ public class GameManager : MonoBehaviour
         WallController wallFirst = Instantiate(WallTargetPrefab, new Vector3(0f, WallTargetPrefab.transform.position.y, -5f), Quaternion.identity).GetComponent<WallController>();
         wallFirst.Direction = 0;
         wallFirst.StartingBridgeIndex = 0;
-        wallFirst.NumberOfBridges = (int) CurrentLevel + 2;
+        wallFirst.NumberOfBridges = CurrentLevel + 2;
         wallFirst.transform.DOBlendableMoveBy(new Vector3(0f, WallOffsetToMoveBy, 0f), 0.5f);
-        wallFirst.GetComponent<WallController>().SetFenceMaterial(sceneContainer.GetComponent<SceneContainer>().CarMaterialList[(int)player.GetSelectedCarLevel()]);
+        wallFirst.SetFenceMaterial(sceneContainer.GetComponent<SceneContainer>().CarMaterialList[(int)player.GetSelectedCarLevel()]);
 
         
 
@@ -962,7 +960,7 @@ public class GameManager : MonoBehaviour
             // Coins are saved right away so the spend holds even if the app is closed.
             CoinCollected -= CurrentContinuePayCoin;
             PlayerPrefs.SetInt("CoinsCollected", Instance.CoinCollected);
-            Canvas.SetLabelCoinForAnimationTo((int)CoinCollected);
+            Canvas.SetLabelCoinForAnimationTo(CoinCollected);
             Canvas.UpdateCoinLabel();
             currentNumberOfContinue += 1;
             CurrentContinuePayCoin *= 2;
@@ -1001,12 +999,12 @@ public class GameManager : MonoBehaviour
 
     public int GetSelectedCharacter()
     {
-        return (int) SelectedCharacter;
+        return SelectedCharacter;
     }
 
     public int GetSelectedCar()
     {
-        return (int)SelectedCar;
+        return SelectedCar;
     }
 
     public static void SetCharacterSelection(int CharacterSelection)
@@ -1096,7 +1094,7 @@ public class GameManager : MonoBehaviour
         Material carMaterial = sceneContainer.GetComponent<SceneContainer>().CarMaterialList[0];
         // The car texture comes from the selected character index, so the theme list must have an
         // entry for each character.
-        carMaterial.SetTexture("_MainTex", sceneContainer.GetComponent<SceneContainer>().ThemeTextureList[(int)SelectedCharacter]);
+        carMaterial.SetTexture("_MainTex", sceneContainer.GetComponent<SceneContainer>().ThemeTextureList[SelectedCharacter]);
     }
 
     private void UpdateGroundPosition()
@@ -1115,7 +1113,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            SelectedCharacter = (ObscuredInt)PlayerPrefs.GetInt("SelectedCharacter");
+            SelectedCharacter = PlayerPrefs.GetInt("SelectedCharacter");
         }
 
         if (isCarRandom > 0)
@@ -1126,7 +1124,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            SelectedCar = (ObscuredInt)PlayerPrefs.GetInt("SelectedCar");
+            SelectedCar = PlayerPrefs.GetInt("SelectedCar");
         }
 
 
@@ -1238,7 +1236,7 @@ public class GameManager : MonoBehaviour
         MoveCameraToCurrentBridgeScoreForRotation();
 
         // create new bridges
-        CreateBridgeForLevel((int)CurrentLevel, CurrentWall.Direction, CurrentWall.NumberOfBridges);
+        CreateBridgeForLevel(CurrentLevel, CurrentWall.Direction, CurrentWall.NumberOfBridges);
 
         if (CurrentGameState == GameState.tutorialState)
         {
@@ -1288,7 +1286,7 @@ public class GameManager : MonoBehaviour
         // The first bridge is built only after the camera has arrived at the car.
         MainCamera.transform.DOMove(Car.transform.position + CameraAndCarOffset, 0.5f).OnComplete(() =>
         {
-            CreateBridgeForLevel((int)CurrentLevel, CurrentWall.Direction, CurrentWall.NumberOfBridges);
+            CreateBridgeForLevel(CurrentLevel, CurrentWall.Direction, CurrentWall.NumberOfBridges);
         });
         MainCamera.backgroundColor = new Color32(0, 2, 49, 255);
     }
@@ -1446,8 +1444,6 @@ public class GameManager : MonoBehaviour
         Bar.GetComponent<BarController>().Bar.GetComponent<Rigidbody>().isKinematic = false;
         MakeBridgesNonKinematic();
         Bridge.transform.DOKill(false);
-        GameObject dummyGameObject = new GameObject();
-        dummyGameObject.transform.position = new Vector3(Car.transform.position.x, MainCamera.transform.position.y, Car.transform.position.z);
         FocusOnCarAndMovePlayerForward();
 
     }
@@ -1559,18 +1555,18 @@ public class GameManager : MonoBehaviour
 
         // The banner is fed fresh copies created before the scores are added, so it can show the
         // state before the update.
-        Canvas.SetCharacterAndCarToBanner(beforeNextCharacterClass, beforeNextCarClass, (int)Score);
+        Canvas.SetCharacterAndCarToBanner(beforeNextCharacterClass, beforeNextCarClass, Score);
         // upgrade car then charater 
         bool levelUp = false;
         // Car score is applied first. The character score is also applied either way, but the
         // return value reports only the first level-up found.
-        levelUp = player.IncrementCarScoreBy((int)Score);
+        levelUp = player.IncrementCarScoreBy(Score);
         if (levelUp)
         {
-            player.IncrementCharacterScoreBy((int)Score);
+            player.IncrementCharacterScoreBy(Score);
         } else
         {
-            levelUp = player.IncrementCharacterScoreBy((int)Score);
+            levelUp = player.IncrementCharacterScoreBy(Score);
         }
         Debug.Log("GM got into increment char score by " + Score);
         return levelUp;
@@ -1805,7 +1801,7 @@ public class GameManager : MonoBehaviour
         {
             WallTarget.ActivateDistanceObject();
         }
-        WallTarget.GetComponent<WallController>().SetFenceMaterial(sceneContainer.GetComponent<SceneContainer>().CarMaterialList[(int)player.GetSelectedCarLevel()]);
+        WallTarget.SetFenceMaterial(sceneContainer.GetComponent<SceneContainer>().CarMaterialList[(int)player.GetSelectedCarLevel()]);
     }
 
     public void ShowRewardedAdForContinue()
@@ -2576,7 +2572,7 @@ public class GameManager : MonoBehaviour
         // directions.
         if (Wall.Direction == RandomisedDirection)
         {
-            newWall = (Instantiate(WallTargetPrefab, Position, Quaternion.identity) as GameObject).GetComponent<WallController>();
+            newWall = Instantiate(WallTargetPrefab, Position, Quaternion.identity).GetComponent<WallController>();
 
             Vector3 eulerRotation = newWall.transform.rotation.eulerAngles;
             eulerRotation.y = RandomisedDirection;
@@ -2593,7 +2589,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            newWall = (Instantiate(WallVPrefab, Position, Quaternion.identity) as GameObject).GetComponent<WallController>();
+            newWall = Instantiate(WallVPrefab, Position, Quaternion.identity).GetComponent<WallController>();
 
             Vector3 eulerRotation = newWall.transform.rotation.eulerAngles;
             // Corner rotations do not equal the new direction. Each pair below maps to its own
@@ -2654,11 +2650,11 @@ public class GameManager : MonoBehaviour
             {
                 CurrentLevel = 0;
             }
-            newWall.GetComponent<WallController>().NumberOfBridges = GetNumberOfBridges();
+            newWall.NumberOfBridges = GetNumberOfBridges();
         }
         else
         {
-            newWall.GetComponent<WallController>().NumberOfBridges = GetNumberOfBridges();
+            newWall.NumberOfBridges = GetNumberOfBridges();
         }
         return newWall;
     }
@@ -2695,7 +2691,7 @@ public class GameManager : MonoBehaviour
 
         RotateCarForNextLevel(WallTarget.Direction);
 
-        CreateWallForLevel((int)CurrentLevel);
+        CreateWallForLevel(CurrentLevel);
     }
 
     private void CheckCarAlignedWithCurrentWall()
@@ -2753,7 +2749,7 @@ public class GameManager : MonoBehaviour
                 ShowThirdTutorials();
             }
 
-            CreateWallForLevel((int)CurrentLevel);
+            CreateWallForLevel(CurrentLevel);
         }
         else
         {
@@ -2878,7 +2874,7 @@ public class GameManager : MonoBehaviour
     {
         CoinCollected -= coinUsed;
         PlayerPrefs.SetInt("CoinsCollected", Instance.CoinCollected);
-        Canvas.SetLabelCoinForAnimationTo((int)CoinCollected);
+        Canvas.SetLabelCoinForAnimationTo(CoinCollected);
         Canvas.UpdateCoinLabel();
     }
 
@@ -2892,14 +2888,14 @@ public class GameManager : MonoBehaviour
     {
         Instance.CoinCollected += 1;
         PlayerPrefs.SetInt("CoinsCollected", Instance.CoinCollected);
-        Instance.Canvas.SetLabelCoinForAnimationTo((int)Instance.CoinCollected);
+        Instance.Canvas.SetLabelCoinForAnimationTo(Instance.CoinCollected);
         Instance.Canvas.UpdateCoinLabel();
     }
 
     public void IssueCoin(Vector3 position, int BridgeIndex)
     {
 
-        GameObject coinToIssue = Instantiate(Instance.CoinPrefab, position, Quaternion.identity) as GameObject;
+        GameObject coinToIssue = Instantiate(Instance.CoinPrefab, position, Quaternion.identity);
         coinToIssue.GetComponent<CoinController>().SetBarInstance(Instance.Bar.GetComponent<BarController>().Bar);
         coinToIssue.GetComponent<CoinController>().ActivateCoinWithDelay(0.25f);
         coinToIssue.GetComponent<CoinController>().BridgeIndex = BridgeIndex;
@@ -2963,7 +2959,7 @@ public class GameManager : MonoBehaviour
             FadeScore(1.0f);
             FadeBestScore(1.0f);
         }
-        CreateWallForLevel((int)CurrentLevel);
+        CreateWallForLevel(CurrentLevel);
         yield return new WaitForSeconds(1.5f);
         FadeBestScore(0f);
     }
@@ -3124,7 +3120,7 @@ public class GameManager : MonoBehaviour
                 {
                     return;
                 }
-                CreateBridgeForLevel((int)CurrentLevel, CurrentWall.Direction, CurrentWall.NumberOfBridges);
+                CreateBridgeForLevel(CurrentLevel, CurrentWall.Direction, CurrentWall.NumberOfBridges);
             }
         }
 

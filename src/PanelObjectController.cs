@@ -20,7 +20,7 @@ public class PanelObjectController : MonoBehaviour {
 		// Each list position doubles as the CarType value, so CarList order must match that enum.
 		for(int i = 0; i < player.CarList.Count ; i++)
 		{
-			GameObject CarObject = Instantiate (player.CarList[i]) as GameObject;
+			GameObject CarObject = Instantiate (player.CarList[i]);
 			CarObject.AddComponent<LayoutElement> ();
 			CarObject.GetComponent<LayoutElement> ().preferredWidth = 1 ;
 			CarObject.GetComponent<RectTransform> ().anchorMin = new Vector2 (0,1);

@@ -10,7 +10,6 @@ public class ScrollCharacterController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        string currenttag = this.gameObject.tag;
         Debug.Log("the object Tag is " + characternumber);
     }
 

@@ -64,7 +64,7 @@ public class ScrollCharacterGenerator : MonoBehaviour
         float y = 0;
         // With spacing 2, Random sits at x -2 and character i at 2*i, giving 0, 2, 4 and so on.
         float offset = 2f;
-        GameObject random = (GameObject)Instantiate(randomPrefab);
+        GameObject random = Instantiate(randomPrefab);
         random.name = "Random";
         random.transform.position = new Vector3(x - offset, y, 0);
         // With worldPositionStays false, the position set above becomes the local position under
@@ -72,11 +72,11 @@ public class ScrollCharacterGenerator : MonoBehaviour
         random.transform.SetParent(transform, false);
         random.transform.DOBlendableLocalRotateBy(Vector3.up * 360, 5, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
         random.AddComponent<CharacterScrollerController>();
-        random.GetComponent<CharacterScrollerController>().SetCharacterPageManager(CharacterPage.GetComponent<CharacterPageManager>());
+        random.GetComponent<CharacterScrollerController>().SetCharacterPageManager(CharacterPage);
         for (int i = 0; i < playerController.CharacterList.Count; i++)
         {
 
-            GameObject character = (GameObject)Instantiate(playerController.CharacterList[i]);
+            GameObject character = Instantiate(playerController.CharacterList[i]);
             character.AddComponent<CharacterClass>();
             CharacterClass characterClass = character.GetComponent<CharacterClass>();
             // CharacterList order must match the CharacterType enum order.
@@ -115,7 +115,7 @@ public class ScrollCharacterGenerator : MonoBehaviour
             character.transform.position = new Vector3(x + (offset * i), y, 0);
             character.transform.SetParent(transform, false);
             character.AddComponent<CharacterScrollerController>();
-            character.GetComponent<CharacterScrollerController>().SetCharacterPageManager(CharacterPage.GetComponent<CharacterPageManager>());
+            character.GetComponent<CharacterScrollerController>().SetCharacterPageManager(CharacterPage);
             character.AddComponent<BoxCollider>();
             character.GetComponent<BoxCollider>().center = new Vector3(-0.000160031f, 0.5063908f, -0.1302695f);
             character.GetComponent<BoxCollider>().size = new Vector3(0.5498356f, 1.10912f, 0.739518f);

@@ -55,17 +55,17 @@ public class ScrollContentGenerator : MonoBehaviour
         float x = -90;
         float y = 0;
         float offset = 2.5f;
-        GameObject random = (GameObject)Instantiate(randomPrefab);
+        GameObject random = Instantiate(randomPrefab);
         random.name = "Random";
         random.transform.position = new Vector3(x - offset, y, 0);
         random.transform.SetParent(transform, false);
         random.transform.DOBlendableLocalRotateBy(Vector3.up * 360, 5, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
         random.AddComponent<CarScrollerController>();
-        random.GetComponent<CarScrollerController>().SetCarPageManager(CarPage.GetComponent<CarPageManager>());
+        random.GetComponent<CarScrollerController>().SetCarPageManager(CarPage);
         for (int i = 0; i < playerController.CarList.Count; i++)
         {
 
-            GameObject car = (GameObject)Instantiate(playerController.CarList[i]);
+            GameObject car = Instantiate(playerController.CarList[i]);
             car.AddComponent<CarClass>();
             car.GetComponent<CarClass>().CreateNewCar((CarClass.CarType)i);
             // selectedCarLevel picks the material, so it must be a valid index into
@@ -110,7 +110,7 @@ public class ScrollContentGenerator : MonoBehaviour
             car.transform.position = new Vector3(x + (offset * i), y, 0);
             car.transform.SetParent(transform, false);
             car.AddComponent<CarScrollerController>();
-            car.GetComponent<CarScrollerController>().SetCarPageManager(CarPage.GetComponent<CarPageManager>());
+            car.GetComponent<CarScrollerController>().SetCarPageManager(CarPage);
             car.AddComponent<BoxCollider>();
             car.AddComponent<Rigidbody>();
             // Kinematic, so physics never moves the car.
