@@ -29,14 +29,13 @@ public class MenuController : MonoBehaviour {
 		
 	public void PlayLevel(){
 		Debug.Log ("theme selected");
-		// Level mode is 1 and endless is 0; readers of ModeSelected depend on these values.
-		ModeSelectController.ModeSelected = 1;
+		ModeSelectController.ModeSelected = ModeSelected.Level;
 		ActivateStyle ();
 	}
 	
 	public void PlayEndless(){
 		Debug.Log ("endless selected");
-		ModeSelectController.ModeSelected = 0;
+		ModeSelectController.ModeSelected = ModeSelected.Endless;
 		ActivateStyle ();
 	}
 }
