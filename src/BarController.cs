@@ -57,11 +57,11 @@ public class BarController : MonoBehaviour
     {
 
 
-        GameObject temp = Instantiate(CoinPrefab, position, Quaternion.identity);
-        temp.GetComponent<CoinController>().SetBarInstance(Bar);
-        temp.GetComponent<CoinController>().ActivateCoinWithDelay(0.25f);
-        temp.GetComponent<CoinController>().BridgeIndex = BridgeIndex;
-        CoinList.Add(temp);
+        GameObject coin = Instantiate(CoinPrefab, position, Quaternion.identity);
+        coin.GetComponent<CoinController>().SetBarInstance(Bar);
+        coin.GetComponent<CoinController>().ActivateCoinWithDelay(0.25f);
+        coin.GetComponent<CoinController>().BridgeIndex = BridgeIndex;
+        CoinList.Add(coin);
 
     }
 

@@ -29,8 +29,8 @@ public class BuyCoinPageController : MonoBehaviour {
 			
 		canvasInstance.PlayTapSFX();
 		UM_InAppPurchaseManager.Client.OnPurchaseFinished += OnPurchaseFlowFinishedAction;
-		string line = "com.lorbetro.bridgerider.buycoin" + buyCoinIndex;
-		UM_InAppPurchaseManager.Client.Purchase(line);
+		string productId = "com.lorbetro.bridgerider.buycoin" + buyCoinIndex;
+		UM_InAppPurchaseManager.Client.Purchase(productId);
 		Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Small);
 		Handheld.StartActivityIndicator();
 	}

@@ -39,23 +39,23 @@ public class ScrollCharacterGenerator : MonoBehaviour
         {
             return;
         }
-        GameObject temp = CharacterScrollList[index];
-        temp.GetComponent<CharacterClass>().unlocked = true;
-        for (int i = 0; i < temp.transform.childCount; i++)
+        GameObject character = CharacterScrollList[index];
+        character.GetComponent<CharacterClass>().unlocked = true;
+        for (int i = 0; i < character.transform.childCount; i++)
         {
             // CarParticle is skipped, and every other direct child needs a MeshRenderer.
-            if (temp.transform.GetChild(i).name != "CarParticle")
+            if (character.transform.GetChild(i).name != "CarParticle")
             {
-                temp.transform.GetChild(i).GetComponent<MeshRenderer>().sharedMaterial = playerController.carGameMaterial;
+                character.transform.GetChild(i).GetComponent<MeshRenderer>().sharedMaterial = playerController.carGameMaterial;
             }
         }
         // The unlock sound plays when the scale-up tween starts, not at the moment of the call.
-        temp.transform.DOScale(Vector3.one * 2.2f, 0.5f).OnStart(() =>
+        character.transform.DOScale(Vector3.one * 2.2f, 0.5f).OnStart(() =>
         {
             GetComponent<AudioSource>().Play();
         }
         );
-        temp.transform.DOBlendableLocalRotateBy(Vector3.up * 360, 5, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
+        character.transform.DOBlendableLocalRotateBy(Vector3.up * 360, 5, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
     }
 
     private void SpawnCharacter()

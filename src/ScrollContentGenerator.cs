@@ -31,23 +31,23 @@ public class ScrollContentGenerator : MonoBehaviour
         {
             return;
         }
-        GameObject temp = CarScrollList[index];
-        temp.GetComponent<CarClass>().unlocked = true;
-        for (int i = 0; i < temp.transform.childCount; i++)
+        GameObject car = CarScrollList[index];
+        car.GetComponent<CarClass>().unlocked = true;
+        for (int i = 0; i < car.transform.childCount; i++)
         {
-            if (temp.transform.GetChild(i).name != "CarParticle")
+            if (car.transform.GetChild(i).name != "CarParticle")
             {
-                temp.transform.GetChild(i).GetComponent<MeshRenderer>().sharedMaterial = playerController.carGameMaterial;
+                car.transform.GetChild(i).GetComponent<MeshRenderer>().sharedMaterial = playerController.carGameMaterial;
             }
         }
-        temp.transform.DOScale(Vector3.one*1.55f, 0.5f).OnStart(() =>
+        car.transform.DOScale(Vector3.one*1.55f, 0.5f).OnStart(() =>
         {
             GetComponent<AudioSource>().Play();
         }
         );
         // Unlike the spawn path, this tween is not blendable. It tweens toward y 360 over 5
         // seconds and restarts each loop.
-        temp.transform.DORotate(Vector3.up * 360, 5, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
+        car.transform.DORotate(Vector3.up * 360, 5, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
     }
 
     private void SpawnCars()
