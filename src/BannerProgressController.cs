@@ -69,7 +69,7 @@ public class BannerProgressController : MonoBehaviour
         float width = carProgressLayer.GetComponent<RectTransform>().rect.width;
         // Fraction of the requirement reached. Example: 30 of 120 is 0.25, so on a 400-wide bar
         // the car sits at x 100.
-        carProgress = (float)(fromScore) / (float)(car.nextCarLevelRequirement);
+        carProgress = (float)fromScore / car.nextCarLevelRequirement;
         carProgressLayer.fillAmount = carProgress;
         float x = (carProgress) * width;
         Vector2 tempCarPosition = carImage.GetComponent<RectTransform>().anchoredPosition;
@@ -117,7 +117,7 @@ public class BannerProgressController : MonoBehaviour
         float delay = 1f;
         int distance = toScore - fromScore;
         float width = carProgressLayer.GetComponent<RectTransform>().rect.width;
-        carProgress = (float)(toScore) / (float)(car.nextCarLevelRequirement);
+        carProgress = (float)toScore / car.nextCarLevelRequirement;
 
         float animationDuration = GetAnimationDuration(distance);
         carProgressLayer.DOFillAmount(carProgress, animationDuration).SetDelay(delay);
@@ -129,14 +129,14 @@ public class BannerProgressController : MonoBehaviour
         // made.
         carImage.GetComponent<RectTransform>().DOAnchorPosX(x, animationDuration, false).SetDelay(delay).OnStart(delegate ()
         {
-            string crownLevelProgress = "SILVER";
+            string nextEdition = "SILVER";
             if (car.carLevel == CarClass.CarLevel.carSilver)
             {
-                crownLevelProgress = "GOLD";
+                nextEdition = "GOLD";
             }
             // Label values are amounts remaining, so they count down from requirement minus start
             // to requirement minus end.
-            StartCoroutine(UpdateCarLabel(crownLevelProgress, car.nextCarLevelRequirement - fromScore, car.nextCarLevelRequirement - toScore));
+            StartCoroutine(UpdateCarLabel(nextEdition, car.nextCarLevelRequirement - fromScore, car.nextCarLevelRequirement - toScore));
         });
 
     }
@@ -147,7 +147,7 @@ public class BannerProgressController : MonoBehaviour
         float delay = 1f;
         int distance = toScore - fromScore;
         float width = crownProgressLayer.GetComponent<RectTransform>().rect.width;
-        crownProgress = (float)(toScore) / (float)(character.nextCrownRequirement);
+        crownProgress = (float)toScore / character.nextCrownRequirement;
         float animationDuration = GetAnimationDuration(distance);
         crownProgressLayer.DOFillAmount(crownProgress, animationDuration).SetDelay(delay);
         float x = (crownProgress) * width;
@@ -201,8 +201,8 @@ public class BannerProgressController : MonoBehaviour
         crownProgressLabel.transform.DOScale(Vector3.one * 1.2f, 0.2f);
         canvasInstance.ScaleSmallScoreTo(1.2f);
         canvasInstance.PlayCountingScoreSFX();
-        float i = (float)fromScore;
-        float decrement = (float)distanceToAnimate / (float)(interval);
+        float i = fromScore;
+        float decrement = (float)distanceToAnimate / interval;
         // Compared as a float, so a fractional step (a distance under 20) still counts down to the
         // target; a step that lands a hair above it takes one more.
         while (i > toScore)
@@ -252,8 +252,8 @@ public class BannerProgressController : MonoBehaviour
         carProgressLabel.transform.DOScale(Vector3.one * 1.2f, 0.2f);
         canvasInstance.ScaleSmallScoreTo(1.2f);
         canvasInstance.PlayCountingScoreSFX();
-        float i = (float)fromScore;
-        float decrement = (float)distanceToAnimate / (float)(interval);
+        float i = fromScore;
+        float decrement = (float)distanceToAnimate / interval;
         while (i > toScore)
         {
             i -= (decrement);
@@ -280,12 +280,12 @@ public class BannerProgressController : MonoBehaviour
     public void SetupCharacterProgressUI(CharacterClass character, int fromScore)
     {
         float width = crownProgressLayer.GetComponent<RectTransform>().rect.width;
-        crownProgress = (float)(fromScore) / (float)(character.nextCrownRequirement);
+        crownProgress = (float)fromScore / character.nextCrownRequirement;
 
         crownProgressLayer.fillAmount = crownProgress;
         float x = (crownProgress) * width;
-        Vector2 tempCarPosition = characterImage.GetComponent<RectTransform>().anchoredPosition;
-        characterImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(x, tempCarPosition.y);
+        Vector2 characterPosition = characterImage.GetComponent<RectTransform>().anchoredPosition;
+        characterImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(x, characterPosition.y);
 
         crownProgressLabel.text = (character.nextCrownRequirement - fromScore) + " UNTIL CROWN";
         characterImage.sprite = player.CharacterColorUIList[(int)character.charType];

@@ -1681,7 +1681,7 @@ public class GameManager : MonoBehaviour
     {
         // Progress is the share of this wall's bridges placed perfectly. Example: 3 perfect out of
         // 4 gives 0.75, and the multiplier grows only at exactly 1.0.
-        float progressValue = (float)BridgeScorePerfect / (float) CurrentWall.NumberOfBridges;
+        float progressValue = (float)BridgeScorePerfect / CurrentWall.NumberOfBridges;
         Debug.Log("update score mult to " + progressValue);
          if (progressValue == 1.0f)
         {
