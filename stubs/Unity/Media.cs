@@ -201,8 +201,8 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// A real HTTP request, or a file:// read; isDone when it has an answer or an error. The
-	/// environment variable CROSSPROMOTE_SERVER, where set, takes the place of the leading
+	/// A real HTTP request, or a file:// read done at once; isDone when it has an answer or an
+	/// error. The environment variable CROSSPROMOTE_SERVER, where set, takes the place of the leading
 	/// https://crosspromote.example of an address (stubs/CrossPromote stands in for that server).
 	/// </summary>
 	public class WWW
@@ -220,7 +220,7 @@ namespace UnityEngine
 			this.url = url;
 			string server = Environment.GetEnvironmentVariable("CROSSPROMOTE_SERVER");
 			if (!string.IsNullOrEmpty(server) && url.StartsWith(CrossPromoteServer)) url = server + url.Substring(CrossPromoteServer.Length);
-			Task.Run(async () =>
+			Func<Task> load = async () =>
 			{
 				try
 				{
@@ -240,7 +240,9 @@ namespace UnityEngine
 				}
 				catch (Exception e) { error = e.InnerException?.Message ?? e.Message; }
 				isDone = true;
-			});
+			};
+			// A local file is read at once; only a network answer comes in on another thread.
+			if (url.StartsWith("file://")) load(); else Task.Run(load);
 		}
 
 		public Texture2D texture
