@@ -220,11 +220,12 @@ namespace UnityEngine
 			this.url = url;
 			string server = Environment.GetEnvironmentVariable("CROSSPROMOTE_SERVER");
 			if (!string.IsNullOrEmpty(server) && url.StartsWith(CrossPromoteServer)) url = server + url.Substring(CrossPromoteServer.Length);
+			bool isFile = url.StartsWith("file://");
 			Func<Task> load = async () =>
 			{
 				try
 				{
-					if (url.StartsWith("file://"))
+					if (isFile)
 					{
 						string path = new Uri(url).LocalPath;
 						if (File.Exists(path)) bytes = File.ReadAllBytes(path);
@@ -242,7 +243,7 @@ namespace UnityEngine
 				isDone = true;
 			};
 			// A local file is read at once; only a network answer comes in on another thread.
-			if (url.StartsWith("file://")) load(); else Task.Run(load);
+			if (isFile) load(); else Task.Run(load);
 		}
 
 		public Texture2D texture
